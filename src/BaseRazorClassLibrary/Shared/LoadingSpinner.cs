@@ -1,0 +1,11 @@
+using Microsoft.AspNetCore.Components;
+
+namespace BaseRazorClassLibrary.Shared;
+
+public class LoadingSpinner : ComponentBase
+{
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    {
+        __builder.AddMarkupContent(0, "<div class=\"spinner-border text-primary min-h-75px min-w-75px\"></div>");
+    }
+}

@@ -1,0 +1,18 @@
+using Microsoft.AspNetCore.Components;
+
+namespace BaseRazorClassLibrary.Shared
+{
+    public class Tooltip : ComponentBase
+    {
+        [Parameter] public string Message { get; set; }
+
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        {
+            __builder.OpenElement(0, "i");
+            __builder.AddAttribute(1, "role", "button");
+            __builder.AddAttribute(2, "class", "fas fa-exclamation-circle tooltip-icon fs-7 ms-1 kt_tooltip");
+            __builder.AddAttribute(3, "title", this.Message);
+            __builder.CloseElement();
+        }
+    }
+}

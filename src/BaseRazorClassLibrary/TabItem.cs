@@ -1,0 +1,5 @@
+public class TabItem
+{
+	public string Link { get; set; }
+	public string Title { get; set; }
+}

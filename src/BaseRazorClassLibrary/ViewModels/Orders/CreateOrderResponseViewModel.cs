@@ -1,0 +1,7 @@
+namespace BaseRazorClassLibrary.ViewModels.Orders
+{
+    public class CreateOrderResponseViewModel
+    {
+        public Guid OrderId { get; set; }
+    }
+}

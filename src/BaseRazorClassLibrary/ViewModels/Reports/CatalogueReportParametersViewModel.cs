@@ -1,0 +1,9 @@
+using BaseRazorClassLibrary.Models;
+
+namespace BaseRazorClassLibrary.ViewModels.Reports
+{
+    public class CatalogueReportParametersViewModel
+    {
+        public CountryCodeViewModel? Region { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BaseRazorClassLibrary.Constants
+{
+    public static class ConnectorConstants
+    {
+        public const string AutotaskConnectorName = "Autotask";
+    }
+}

@@ -1,0 +1,7 @@
+namespace BaseRazorClassLibrary.Constants
+{
+    public static class JsonConstants
+    {
+        public const string EmptyJsonAsString = "{}";
+    }
+}

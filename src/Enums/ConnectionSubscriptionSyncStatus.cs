@@ -1,0 +1,9 @@
+namespace BaseRazorClassLibrary.Enums
+{
+    public enum ConnectionSubscriptionSyncStatus
+    {
+        Synced,
+        OutOfSync,
+        Syncing
+    }
+}

@@ -1,0 +1,8 @@
+namespace BaseRazorClassLibrary.Enums
+{
+    public enum IconType
+    {
+        Warning,
+        Question
+    }
+}

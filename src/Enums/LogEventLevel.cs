@@ -1,0 +1,12 @@
+namespace BaseRazorClassLibrary.Enums
+{
+    public enum LogEventLevel
+    {
+        Verbose,
+        Debug,
+        Information,
+        Warning,
+        Error,
+        Fatal
+    }
+}

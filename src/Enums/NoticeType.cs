@@ -1,0 +1,10 @@
+namespace BaseRazorClassLibrary.Enums
+{
+    public enum NoticeType
+    {
+        Info,
+        Warning,
+        Danger,
+        Success
+    }
+}

@@ -1,0 +1,431 @@
+using BaseRazorClassLibrary.Models;
+using BaseRazorClassLibrary.Shared.ResourceFiles;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Localization;
+
+namespace BaseRazorClassLibrary.Shared
+{
+    public class Table<TItem> : ComponentBase
+    {
+        [Inject]
+        private IStringLocalizer<Resources> localizer { get; set; }
+        [Parameter]
+        public RenderFragment<TItem> RowTemplate { get; set; }
+        [Parameter]
+        public RenderFragment<TItem> ExpandTemplate { get; set; }
+        [Parameter]
+        public string EmptyStateMessage { get; set; }
+        [Parameter]
+        public int VerticalGutter { get; set; } = 4;
+        [Parameter]
+        public Func<TItem, bool> CheckExpandableRow { get; set; }
+        [Parameter]
+        public PagedCollection<TItem> Items { get; set; }
+        [Parameter]
+        public EventCallback<TableRequestArgs> FetchItemsEventCallback { get; set; }
+        [Parameter]
+        public string TableHeaderCssClasses { get; set; }
+        [Parameter]
+        public string TableBodyCssClasses { get; set; }
+        [Parameter]
+        public bool IsTableEmpty { get; set; }
+        [Parameter]
+        public SortFilter DefaultSortFilter { get; set; }
+        [Parameter]
+        public List<TableColumnHeaderModel> TableColumnHeaders { get; set; }
+        [Parameter]
+        public bool HideFooter { get; set; }
+
+        [Parameter]
+        public bool ShowPagination { get; set; } = true;
+
+        [Parameter]
+        public IReadOnlyList<int> AllowedPageSizes { get; set; } = DefaultAllowedPageSizes;
+
+        [Parameter]
+        public int DefaultPageSize { get; set; } = 25;
+
+        public TableRequestArgs TableRequestArgs { get; set; }
+
+        private readonly Dictionary<bool, string> sortClassMapping = new() { { true, "sorting_asc" }, { false, "sorting_desc" } };
+        private HashSet<TItem> expandedColumns = [];
+        private int totalPages;
+        private bool isLoading;
+        private bool hasInitialized;
+        private Dictionary<int, string> continuationTokens = [];
+        private bool hasTotalCount = true;
+        private const string sortingClass = "sorting";
+
+        private static List<int> DefaultAllowedPageSizes = [10, 25, 50];
+
+        private bool showPageSizePicker => AllowedPageSizes != null && AllowedPageSizes.Count() > 1;
+
+        private bool currentPageHasContinuationToken = false;
+
+        protected override async Task OnInitializedAsync()
+        {
+            if (AllowedPageSizes == null || AllowedPageSizes.Count == 0)
+            {
+                AllowedPageSizes = DefaultAllowedPageSizes;
+            }
+
+            int pageSize = DefaultPageSize;
+            if (!AllowedPageSizes.Contains(DefaultPageSize))
+            {
+                pageSize = AllowedPageSizes.ElementAt(0);
+            }
+
+            TableRequestArgs = TableRequestArgs.CreateNew(1, pageSize, DefaultSortFilter);
+            await FetchItems();
+            if (!string.IsNullOrEmpty(Items?.ContinuationToken))
+            {
+                continuationTokens.Add(1, null);
+                hasTotalCount = false;
+            }
+            hasInitialized = true;
+        }
+
+        private async Task ChangePageSize(ChangeEventArgs e)
+        {
+            if (e != null && e.Value != null && int.TryParse(e.Value.ToString(), out int pageSize))
+            {
+                TableRequestArgs.PageSize = pageSize;
+                continuationTokens.Clear();
+                await FetchItems();
+                hasTotalCount = string.IsNullOrEmpty(Items?.ContinuationToken);
+                if (!hasTotalCount)
+                {
+                    continuationTokens.Add(1, null);
+                }
+            }
+        }
+
+        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        {
+            string tableSpinnerClasses = string.Empty;
+            if (!ShowPagination)
+            {
+                tableSpinnerClasses += "pb-10";
+            }
+            __builder.OpenElement(0, "div");
+            __builder.AddAttribute(1, "class", "d-flex justify-content-center pt-10 " + (isLoading ? hasInitialized ? "spinner-center" : string.Empty : "d-none") + " " + tableSpinnerClasses);
+            __builder.OpenComponent<LoadingSpinner>(2);
+            __builder.CloseComponent();
+            __builder.CloseElement();
+            __builder.AddMarkupContent(3, "\r\n");
+            __builder.OpenElement(4, "div");
+            __builder.AddAttribute(5, "class", "table-responsive table-allow-spinner dataTables_wrapper");
+            __builder.OpenElement(6, "table");
+            __builder.AddAttribute(7, "class", "table align-middle table-row-dashed fs-6 gy-" + VerticalGutter.ToString() + " dataTable " + (isLoading ? hasInitialized ? "opacity-50 pe-none" : "d-none" : string.Empty) + " table-row-gray-300");
+            __builder.OpenElement(8, "thead");
+            __builder.OpenElement(9, "tr");
+            __builder.AddAttribute(10, "class", TableHeaderCssClasses);
+            if (ExpandTemplate != null)
+            {
+                __builder.AddMarkupContent(11, "<td class=\"text-end\"></td>");
+            }
+            foreach (TableColumnHeaderModel col in TableColumnHeaders)
+            {
+                if (col.IsSortable)
+                {
+                    __builder.OpenComponent<TableColumnHeader>(12);
+                    __builder.AddComponentParameter(13, "CssClasses", string.Format("{0} {1}", (object)col.CssClasses, (object)GetSortClass(col.ColumnPropertyName)));
+                    __builder.AddComponentParameter(14, "OnClickEventCallback", EventCallback.Factory.Create<string>(this, new Func<string, Task>(SetSortFilter)));
+                    __builder.AddComponentParameter(15, "ColumnDisplayName", col.ColumnDisplayName);
+                    __builder.AddComponentParameter(16, "ColumnPropertyName", col.ColumnPropertyName);
+                    __builder.AddComponentParameter(17, "HasTooltip", col.HasTooltip);
+                    __builder.AddComponentParameter(18, "TooltipText", col.TooltipText);
+                    __builder.CloseComponent();
+                }
+                else
+                {
+                    __builder.OpenComponent<TableColumnHeader>(19);
+                    __builder.AddComponentParameter(20, "CssClasses", col.CssClasses + " sorting_disabled");
+                    __builder.AddComponentParameter(21, "ColumnDisplayName", col.ColumnDisplayName);
+                    __builder.AddComponentParameter(22, "ColumnPropertyName", col.ColumnPropertyName);
+                    __builder.AddComponentParameter(23, "HasTooltip", col.HasTooltip);
+                    __builder.AddComponentParameter(24, "TooltipText", col.TooltipText);
+                    __builder.CloseComponent();
+                }
+            }
+            __builder.CloseElement();
+            __builder.CloseElement();
+            __builder.AddMarkupContent(25, "\r\n        ");
+            __builder.OpenElement(26, "tbody");
+            __builder.AddAttribute(27, "class", string.IsNullOrEmpty(TableBodyCssClasses) ? "fw-bold text-gray-600" : TableBodyCssClasses);
+            if ((Items != null && Items.TotalCount > 0) || IsTableEmpty)
+            {
+                foreach (var item in Items.Items)
+                {
+                    if (ExpandTemplate != null)
+                    {
+                        __builder.OpenElement(28, "tr");
+                        __builder.OpenElement(29, "td");
+                        __builder.AddAttribute(30, "class", "w-25px");
+                        if (CheckExpandableRow == null || CheckExpandableRow(item))
+                        {
+                            if (expandedColumns.Contains(item))
+                            {
+                                __builder.OpenElement(31, "button");
+                                __builder.AddAttribute(32, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+                                {
+                                    MinimizeColumn(item);
+                                    return;
+                                }));
+                                __builder.AddAttribute(33, "type", "button");
+                                __builder.AddAttribute(34, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
+                                __builder.AddMarkupContent(35, "<i class=\"ki-duotone ki-down fs-2\"></i>");
+                                __builder.CloseElement();
+                            }
+                            else
+                            {
+                                __builder.OpenElement(36, "button");
+                                __builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+                                {
+                                    ExpandColumn(item);
+                                    return;
+                                }));
+                                __builder.AddAttribute(38, "type", "button");
+                                __builder.AddAttribute(39, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
+                                __builder.AddMarkupContent(40, "<i class=\"ki-duotone ki-right fs-2\"></i>");
+                                __builder.CloseElement();
+                            }
+                        }
+                        __builder.CloseElement(); // td
+                        __builder.AddMarkupContent(41, "\r\n                            ");
+                        __builder.AddContent(42, RowTemplate(item));
+                        __builder.CloseElement(); // tr
+                        if (expandedColumns.Contains(item))
+                        {
+                            __builder.OpenElement(43, "tr");
+                            __builder.AddAttribute(44, "data-kt-docs-datatable-subtable", "subtable_template");
+                            __builder.OpenElement(45, "td");
+                            __builder.AddAttribute(46, "colspan", TableColumnHeaders.Count + 1);
+                            __builder.AddContent(47, ExpandTemplate(item));
+                            __builder.CloseElement(); // td
+                            __builder.CloseElement(); // tr
+                        }
+                    }
+                    else
+                    {
+                        __builder.OpenElement(48, "tr");
+                        __builder.AddContent(49, RowTemplate(item));
+                        __builder.CloseElement(); // tr
+                    }
+                }
+            }
+            else
+            {
+                __builder.OpenElement(50, "tr");
+                __builder.OpenElement(51, "td");
+                __builder.AddAttribute(52, "valign", "top");
+                __builder.AddAttribute(53, "colspan", ExpandTemplate != null ? TableColumnHeaders.Count + 1 : TableColumnHeaders.Count);
+                __builder.AddAttribute(54, "class", "dataTables_empty"); 
+                __builder.AddContent(55, EmptyStateMessage ?? localizer["NoMatchingRecordsWereFound"]);
+                __builder.CloseElement(); // td
+                __builder.CloseElement(); // tr
+            }
+
+            __builder.CloseElement(); // tbody
+            __builder.CloseElement(); // table
+            __builder.AddMarkupContent(56, "\r\n    ");
+            __builder.OpenElement(57, "div");
+            __builder.AddAttribute(58, "class", "row gx-0 " + (isLoading ? hasInitialized ? "opacity-50 pe-none" : "d-none" : string.Empty));
+
+            __builder.OpenElement(59, "div");
+            __builder.AddAttribute(60, "class", "col-sm-12 col-md-5 d-flex align-items-center justify-content-center justify-content-md-start");
+            if (ShowPagination && showPageSizePicker)
+            {
+                __builder.OpenElement(61, "div");
+                __builder.AddAttribute(62, "class", "dataTables_length");
+                __builder.OpenElement(63, "select");
+                __builder.AddAttribute(64, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, ChangePageSize)); 
+                __builder.AddAttribute(65, "value", TableRequestArgs.PageSize);
+                __builder.AddAttribute(66, "class", "form-select form-select-sm form-select-solid");
+                foreach (int pageSizeValue in AllowedPageSizes)
+                {
+                    __builder.OpenElement(67, "option");
+                    __builder.AddAttribute(68, "value", pageSizeValue);
+                    __builder.AddContent(69, pageSizeValue);
+                    __builder.CloseElement();
+                }
+                __builder.CloseElement();
+                __builder.CloseElement();
+            }
+
+            if (!HideFooter)
+            {
+                __builder.OpenElement(70, "div");
+                __builder.AddAttribute(71, "class", "dataTables_info");
+                __builder.AddContent(72, GetFooterMessage());
+                __builder.CloseElement();
+            }
+
+            __builder.CloseElement();
+            __builder.AddMarkupContent(73, "\r\n        ");
+            __builder.OpenElement(74, "div");
+            __builder.AddAttribute(75, "class", "col-sm-12 col-md-7 d-flex align-items-center justify-content-center justify-content-md-end");
+            if (ShowPagination)
+            {
+                __builder.OpenComponent<Pagination>(76);
+                __builder.AddComponentParameter(77, "Page", TableRequestArgs.PageNumber);
+                __builder.AddComponentParameter(78, "TotalPages", totalPages);
+                __builder.AddComponentParameter(79, "HasTotalCount", hasTotalCount);
+                __builder.AddComponentParameter(80, "HasContinuationToken", currentPageHasContinuationToken);
+                __builder.AddComponentParameter(81, "PageChanged", EventCallback.Factory.Create<int>(this, new Func<int, Task>(FetchItems)));
+                __builder.CloseComponent();
+            }
+            __builder.CloseElement(); // div
+            __builder.CloseElement(); // div
+            __builder.CloseElement(); // div
+
+        }
+
+        public async Task FetchItems(int pageNumber = 1)
+        {
+            if (!hasTotalCount)
+            {
+                if (pageNumber != TableRequestArgs.PageNumber)
+                {
+                    TableRequestArgs.SeekOperation = TableRequestArgs.PageNumber < pageNumber ? Enumerations.SeekOperation.Next.ToString() :
+                                                     Enumerations.SeekOperation.Previous.ToString();
+                }
+                string seekToken;
+                continuationTokens.TryGetValue(pageNumber, out seekToken);
+                TableRequestArgs.ContinuationToken = seekToken;
+            }
+            TableRequestArgs.PageNumber = pageNumber;
+            isLoading = true;
+            await FetchItemsEventCallback.InvokeAsync(TableRequestArgs);
+            if (Items != null)
+            {
+                if (!string.IsNullOrEmpty(Items?.ContinuationToken))
+                {
+                    if (pageNumber == 1)
+                    {
+                        hasTotalCount = false;
+                    }
+                    if (!continuationTokens.ContainsKey(pageNumber + 1))
+                    {
+                        continuationTokens.Add(pageNumber + 1, Items.ContinuationToken);
+                    }
+                    currentPageHasContinuationToken = true;
+                }
+                else
+                {
+                    currentPageHasContinuationToken = false;
+                    if (pageNumber == 1)
+                    {
+                        hasTotalCount = true;
+                    }
+                }
+                if (!hasTotalCount)
+                {
+                    totalPages = pageNumber;
+                }
+                else
+                {
+                    totalPages = Items.TotalPages;
+                }
+            }
+            isLoading = false;
+            StateHasChanged();
+        }
+
+        public void ClearContinuationTokens() 
+        {
+            continuationTokens.Clear();
+        }
+
+        private string GetFooterMessage()
+        {
+            string message = string.Empty;
+
+            if (ShowPagination && localizer["ShowingResults"].Value != null)
+            {
+                message = localizer["ShowingResults"].Value;
+            }
+            else if (!ShowPagination && localizer["ShowingTotalResults"].Value != null)
+            {
+                message = localizer["ShowingTotalResults"].Value;
+            }
+
+            if (Items != null)
+            {
+                int beginIndex = (TableRequestArgs.PageNumber - 1) * TableRequestArgs.PageSize + 1;
+                int endIndex = TableRequestArgs.PageNumber * TableRequestArgs.PageSize;
+                if (hasTotalCount)
+                {
+                    if (Items.TotalCount < beginIndex)
+                    {
+                        beginIndex = 0;
+                    }
+
+                    if (Items.TotalCount < endIndex)
+                    {
+                        endIndex = Items.TotalCount;
+                    }
+
+                    message = message.Replace("{beginIndex}", beginIndex.ToString())
+                                     .Replace("{endIndex}", endIndex.ToString())
+                                     .Replace("{total}", Items.TotalCount.ToString());
+                }
+                else
+                {
+                    if (Items.Items.Count() < TableRequestArgs.PageSize)
+                    {
+                        endIndex = beginIndex + Items.Items.Count() - 1;
+                    }
+                    string endIndexDisplay = endIndex.ToString();
+                    if (currentPageHasContinuationToken)
+                    {
+                        endIndexDisplay += "+";
+                    }
+                    message = message.Replace("{beginIndex}", beginIndex.ToString())
+                                     .Replace("{endIndex}", endIndex.ToString())
+                                     .Replace("{total}", endIndexDisplay);
+                }
+            }
+
+            return message;
+        }
+
+        private string GetSortClass(string propertyName)
+        {
+            string sortClass = sortingClass;
+            if (propertyName.Equals(TableRequestArgs?.SortFilter?.PropertyName))
+            {
+                sortClass = string.Format("{0} {1}", (object)sortClass, (object)sortClassMapping[TableRequestArgs.SortFilter.AscendingOrder]);
+            }
+            return sortClass;
+        }
+
+        private async Task SetSortFilter(string propertyName)
+        {
+            if (TableRequestArgs.SortFilter != null && propertyName.Equals(TableRequestArgs.SortFilter.PropertyName))
+            {
+                TableRequestArgs.SortFilter.InvertOrderDirection();
+            }
+            else
+            {
+                TableRequestArgs.SortFilter = SortFilter.CreateNew(propertyName);
+            }
+            continuationTokens.Clear();
+            await FetchItems();
+        }
+
+        private void ExpandColumn(TItem column)
+        {
+            expandedColumns.Add(column);
+            StateHasChanged();
+        }
+
+        private void MinimizeColumn(TItem column)
+        {
+            expandedColumns.Remove(column);
+            StateHasChanged();
+        }
+    }
+}

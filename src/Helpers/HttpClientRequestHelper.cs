@@ -1,0 +1,53 @@
+using System;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Threading.Tasks;
+using System.Threading;
+using BaseRazorClassLibrary.ViewModels;
+using BaseRazorClassLibrary.Exceptions;
+
+namespace BaseRazorClassLibrary.Helpers
+{
+    public static class HttpClientRequestHelper
+    {
+        const string DefaultExceptionMessage = "An unknown error happened during the request";
+
+        //This method adds DRYness to the app and avoids checking an error of Http messages everywhere
+
+        /// <summary>
+        /// Send an Http request validating result.
+        /// </summary>
+        public static async Task<HttpResponseMessage> ExecuteAsync(
+            HttpClient httpClient,
+            HttpRequestMessage requestMessage,
+            CancellationToken cancellationToken,
+            bool allowNoContent = false,
+            string customExceptionMessage = DefaultExceptionMessage)
+        {
+            // Send request and check response object exists.
+            HttpResponseMessage responseMessage = await httpClient.SendAsync(requestMessage, cancellationToken);
+
+            if (responseMessage == null || (!allowNoContent && responseMessage.Content == null))
+            {
+                throw new Exception(customExceptionMessage);
+            }
+
+            // Request success, return response message
+            if (responseMessage.IsSuccessStatusCode)
+            {
+                return responseMessage;
+            }
+            
+            // Try to get the error response object
+            ErrorResponseViewModel? errorResponse = await responseMessage.Content.ReadFromJsonAsync<ErrorResponseViewModel>(cancellationToken);
+
+            // Error controlled from the API.
+            if (errorResponse != null)
+            {
+                throw new ApiErrorException(errorResponse);
+            }
+
+            throw new Exception(customExceptionMessage);
+        }
+    }
+}

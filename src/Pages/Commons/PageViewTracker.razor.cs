@@ -1,0 +1,51 @@
+using BaseRazorClassLibrary.Services;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Routing;
+using Microsoft.JSInterop;
+
+namespace BaseRazorClassLibrary.Shared
+{
+    public partial class PageViewTracker : IDisposable
+    {
+        private string? _previousPage = null;
+
+        [Inject]
+        private IJSRuntime JS { get; set; } = null!;
+
+        [Inject]
+        private ITelemetryService telemetryService { get; set; } = null!;
+
+        [Inject]
+        private NavigationManager NavigationManager { get; set; } = null!;
+
+        protected override async Task OnInitializedAsync()
+        {
+            this._previousPage = new string(NavigationManager.Uri);
+            await this.telemetryService.TrackPageView();
+            this.NavigationManager.LocationChanged += this.NavigationManager_LocationChanged;
+        }
+
+        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        {
+        }
+
+        private async void NavigationManager_LocationChanged(object? sender, LocationChangedEventArgs e)
+        {
+            if (e != null && e.Location != null && _previousPage != null && _previousPage.Equals(e.Location) == false)
+            {
+                this._previousPage = new string(e.Location);
+
+                await InvokeAsync(async () =>
+                {
+                    await this.telemetryService.TrackPageView();
+                });
+            }
+        }
+
+        public void Dispose()
+        {
+            this.NavigationManager.LocationChanged -= this.NavigationManager_LocationChanged;
+        }
+    }
+}

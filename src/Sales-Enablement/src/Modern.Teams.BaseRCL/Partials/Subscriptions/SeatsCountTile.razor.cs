@@ -1,0 +1,22 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Localization;
+
+using BaseRazorClassLibrary.Shared;
+using BaseRazorClassLibrary.Shared.ResourceFiles;
+
+namespace BaseRazorClassLibrary.Partials.Subscriptions
+{
+    public partial class SeatsCountTile : ComponentBase
+    {
+        public string TileIcon = @"<i class=""ki-duotone ki-lots-shopping fs-2hx text-white""><i class=""path1""></i><i class=""path2""></i><i class=""path3""></i><i class=""path4""></i><i class=""path5""></i><i class=""path6""></i><i class=""path7""></i><i class=""path8""></i></i>";
+
+        [Parameter]
+        public int? Count { get; set; }
+
+        [Parameter]
+        public string? CssClasses { get; set; }
+
+        [Inject]
+        private IStringLocalizer<Resources> localizer { get; set; } = null!;
+    }
+}

@@ -1,0 +1,6 @@
+namespace BaseRazorClassLibrary.Services;
+
+public interface IDateTimeService
+{
+    Task<DateTime> ToLocalTime(DateTime utcTime);
+}

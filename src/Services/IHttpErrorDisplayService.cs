@@ -1,0 +1,11 @@
+using BaseRazorClassLibrary.Models;
+
+namespace BaseRazorClassLibrary.Services
+{
+    public interface IHttpErrorDisplayService
+    {
+        string GetCorrelationId();
+
+        void SetApiErrorResponseModel(ApiErrorResponseModel apiErrorResponseModel);
+    }
+}

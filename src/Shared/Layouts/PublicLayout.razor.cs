@@ -1,0 +1,14 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+
+namespace BaseRazorClassLibrary.Shared.Layouts
+{
+    [AllowAnonymous]
+    public class PublicLayout : LayoutComponentBase
+    {
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        {
+            __builder.AddContent(0, Body);
+        }
+    }
+}
