@@ -18,7 +18,7 @@ namespace BaseRazorClassLibrary.Helpers
         /// Send an Http request validating result.
         /// </summary>
         public static async Task<HttpResponseMessage> ExecuteAsync(
-            HttpClient httpClient,
+            this HttpClient httpClient,
             HttpRequestMessage requestMessage,
             CancellationToken cancellationToken,
             bool allowNoContent = false,

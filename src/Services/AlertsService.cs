@@ -3,7 +3,6 @@ using BaseRazorClassLibrary.Enumerations;
 using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Models;
 using BaseRazorClassLibrary.Routes;
-using BaseRazorClassLibrary.Services.Interfaces;
 using BaseRazorClassLibrary.ViewModels.Alerts;
 using BaseRazorClassLibrary.ViewModels.Reports;
 using Microsoft.AspNetCore.WebUtilities;

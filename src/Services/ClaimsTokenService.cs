@@ -1,6 +1,5 @@
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
-using BaseRazorClassLibrary.Services.Interfaces;
 using Newtonsoft.Json;
 using Microsoft.JSInterop;
 

@@ -3,7 +3,6 @@ using System.Text.Json;
 using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Models.Connectors;
 using BaseRazorClassLibrary.Routes;
-using BaseRazorClassLibrary.Services.Interfaces;
 
 namespace BaseRazorClassLibrary.Services;
 

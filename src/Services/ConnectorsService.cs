@@ -2,7 +2,6 @@ using System.Net.Http.Json;
 using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Models.Connectors;
 using BaseRazorClassLibrary.Routes;
-using BaseRazorClassLibrary.Services.Interfaces;
 
 namespace BaseRazorClassLibrary.Services;
 

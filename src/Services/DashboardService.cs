@@ -1,7 +1,6 @@
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 
-using BaseRazorClassLibrary.Services.Interfaces;
 using BaseRazorClassLibrary.ViewModels.Dashboard;
 
 using BaseRazorClassLibrary.Routes;

@@ -1,4 +1,3 @@
-using BaseRazorClassLibrary.Services.Interfaces;
 using Microsoft.JSInterop;
 
 namespace BaseRazorClassLibrary.Services;

@@ -1,5 +1,4 @@
 using BaseRazorClassLibrary.Models;
-using BaseRazorClassLibrary.Services.Interfaces;
 
 namespace BaseRazorClassLibrary.Services;
 

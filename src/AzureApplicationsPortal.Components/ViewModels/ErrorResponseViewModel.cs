@@ -10,7 +10,7 @@ namespace BaseRazorClassLibrary.ViewModels
         /// <summary>
         /// Type
         /// </summary>
-        public required string Type { get; set; }
+        public string Type { get; set; }
 
         /// <summary>
         /// Description
@@ -25,6 +25,6 @@ namespace BaseRazorClassLibrary.ViewModels
         /// <summary>
         /// Service request ID
         /// </summary>
-        public required string CorrelationId { get; set; }
+        public string CorrelationId { get; set; }
     }
 }

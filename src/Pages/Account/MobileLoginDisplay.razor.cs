@@ -9,7 +9,7 @@ using Microsoft.JSInterop;
 
 namespace BaseRazorClassLibrary.Shared
 {
-    public partial class MobileLoginDisplay
+    public partial class MobileLoginDisplay : ComponentBase
     {
         [Inject]
         private IJSRuntime JS { get; set; } = null!;

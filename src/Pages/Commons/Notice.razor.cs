@@ -4,7 +4,7 @@ using BaseRazorClassLibrary.Enums;
 
 namespace BaseRazorClassLibrary.Shared
 {
-    public partial class Notice
+    public partial class Notice : ComponentBase
     {
         [Parameter]
         public NoticeType Type { get; set; }

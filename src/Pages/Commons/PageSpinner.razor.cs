@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace BaseRazorClassLibrary.Shared
 {
-    public partial class PageSpinner
+    public partial class PageSpinner : ComponentBase
     {
         [Parameter]
         public string Message { get; set; } = null!;

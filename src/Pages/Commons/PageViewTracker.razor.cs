@@ -6,7 +6,7 @@ using Microsoft.JSInterop;
 
 namespace BaseRazorClassLibrary.Shared
 {
-    public partial class PageViewTracker : IDisposable
+    public partial class PageViewTracker : ComponentBase, IDisposable
     {
         private string? _previousPage = null;
 

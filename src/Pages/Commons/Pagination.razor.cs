@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace BaseRazorClassLibrary.Shared
 {
-    public partial class Pagination
+    public partial class Pagination : ComponentBase
     {
         [Parameter]
         public int Page { get; set; }

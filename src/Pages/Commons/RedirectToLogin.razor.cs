@@ -5,7 +5,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace BaseRazorClassLibrary.Shared
 {
-    public partial class RedirectToLogin
+    public partial class RedirectToLogin : ComponentBase
     {
         [Inject]
         private IAuthorizationService AuthorizationService { get; set; } = null!;

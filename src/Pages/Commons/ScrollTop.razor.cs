@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace BaseRazorClassLibrary.Shared
 {
-	public partial class ScrollTop
+	public partial class ScrollTop : ComponentBase
 	{
 		protected override void BuildRenderTree(RenderTreeBuilder __builder)
 		{

@@ -5,7 +5,6 @@ using BaseRazorClassLibrary.Routes;
 using BaseRazorClassLibrary.ViewModels.Resellers;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Configuration;
-using HttpMethods = BaseRazorClassLibrary.Enums.HttpMethods;
 
 namespace BaseRazorClassLibrary.Services;
 

@@ -1,5 +1,4 @@
 using BaseRazorClassLibrary.Routes;
-using BaseRazorClassLibrary.Services.Contracts;
 using BaseRazorClassLibrary.ViewModels.TermsConditions;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Net.Http.Json;

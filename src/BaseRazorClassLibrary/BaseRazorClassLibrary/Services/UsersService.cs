@@ -2,7 +2,6 @@ using BaseRazorClassLibrary.Enumerations;
 using BaseRazorClassLibrary.Extensions;
 using BaseRazorClassLibrary.Models;
 using BaseRazorClassLibrary.Routes;
-using BaseRazorClassLibrary.Services.Contracts;
 using BaseRazorClassLibrary.ViewModels.Users;
 using Microsoft.AspNetCore.WebUtilities;
 using System.Net.Http.Json;

@@ -51,6 +51,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Accept.
+        /// </summary>
+        public static string Accept {
+            get {
+                return ResourceManager.GetString("Accept", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Access Granted Successfully.
         /// </summary>
         public static string AccessGrantedSuccess {
@@ -2263,6 +2272,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Decline.
+        /// </summary>
+        public static string Decline {
+            get {
+                return ResourceManager.GetString("Decline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Are you sure you want to decline the Terms &amp; Conditions? The Subscription will remain in its current state without being updated..
         /// </summary>
         public static string DeclineTermsConditionsWarning {
@@ -2736,6 +2754,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         public static string erpminusdiscount {
             get {
                 return ResourceManager.GetString("erpminusdiscount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error accepting the terms and conditions..
+        /// </summary>
+        public static string ErrorAcceptingTerms {
+            get {
+                return ResourceManager.GetString("ErrorAcceptingTerms", resourceCulture);
             }
         }
         
@@ -4368,6 +4395,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Monthly budget must be a number between {1} and {2}..
+        /// </summary>
+        public static string MonthlyBudgetNotValid {
+            get {
+                return ResourceManager.GetString("MonthlyBudgetNotValid", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Please note that only the first 100 Microsoft Marketplace Providers are shown, for more information please contact your account manager..
         /// </summary>
         public static string MorePublishersNote {
@@ -4710,6 +4746,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Billing Type is required..
+        /// </summary>
+        public static string OfferBillingTypeRequired {
+            get {
+                return ResourceManager.GetString("OfferBillingTypeRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Offer Categories.
         /// </summary>
         public static string OfferCategories {
@@ -4737,11 +4782,47 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to ERP Price must be between {1} and {2}..
+        /// </summary>
+        public static string OfferERPPriceRange {
+            get {
+                return ResourceManager.GetString("OfferERPPriceRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ERP Price is required..
+        /// </summary>
+        public static string OfferERPPriceRequired {
+            get {
+                return ResourceManager.GetString("OfferERPPriceRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Offer ID.
         /// </summary>
         public static string OfferId {
             get {
                 return ResourceManager.GetString("OfferId", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to List Price must be between {1} and {2}..
+        /// </summary>
+        public static string OfferListPriceRange {
+            get {
+                return ResourceManager.GetString("OfferListPriceRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to List Price is required..
+        /// </summary>
+        public static string OfferListPriceRequired {
+            get {
+                return ResourceManager.GetString("OfferListPriceRequired", resourceCulture);
             }
         }
         
@@ -4755,6 +4836,42 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Maximum Quantity must be between {1} and {2}..
+        /// </summary>
+        public static string OfferMaxQuantityRange {
+            get {
+                return ResourceManager.GetString("OfferMaxQuantityRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Maximum Quantity is required..
+        /// </summary>
+        public static string OfferMaxQuantityRequired {
+            get {
+                return ResourceManager.GetString("OfferMaxQuantityRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Minimum Quantity must be between {1} and {2}..
+        /// </summary>
+        public static string OfferMinQuantityRange {
+            get {
+                return ResourceManager.GetString("OfferMinQuantityRange", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Minimum Quantity is required..
+        /// </summary>
+        public static string OfferMinQuantityRequired {
+            get {
+                return ResourceManager.GetString("OfferMinQuantityRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Offer Name.
         /// </summary>
         public static string OfferName {
@@ -4764,11 +4881,65 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The offer name cannot exceed 255 characters..
+        /// </summary>
+        public static string OfferNameMaxLength {
+            get {
+                return ResourceManager.GetString("OfferNameMaxLength", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offer Name is required..
+        /// </summary>
+        public static string OfferNameRequired {
+            get {
+                return ResourceManager.GetString("OfferNameRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offer Type is required..
+        /// </summary>
+        public static string OfferOfferTypeRequired {
+            get {
+                return ResourceManager.GetString("OfferOfferTypeRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Some error occurred while updating the order. Please refresh the page or try again in a few minutes..
         /// </summary>
         public static string OfferPriceErrorMessage {
             get {
                 return ResourceManager.GetString("OfferPriceErrorMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Provider Instance is required..
+        /// </summary>
+        public static string OfferProviderInstanceIdRequired {
+            get {
+                return ResourceManager.GetString("OfferProviderInstanceIdRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The provider offer id cannot exceed 255 characters..
+        /// </summary>
+        public static string OfferProviderOfferIdMaxLength {
+            get {
+                return ResourceManager.GetString("OfferProviderOfferIdMaxLength", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Provider Offer Id is required..
+        /// </summary>
+        public static string OfferProviderOfferIdRequired {
+            get {
+                return ResourceManager.GetString("OfferProviderOfferIdRequired", resourceCulture);
             }
         }
         
@@ -4787,6 +4958,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         public static string OffersList {
             get {
                 return ResourceManager.GetString("OffersList", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offer Type is required..
+        /// </summary>
+        public static string OfferTypeRequired {
+            get {
+                return ResourceManager.GetString("OfferTypeRequired", resourceCulture);
             }
         }
         
@@ -5741,6 +5921,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         public static string RenewsTo {
             get {
                 return ResourceManager.GetString("RenewsTo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reporting.
+        /// </summary>
+        public static string Reporting {
+            get {
+                return ResourceManager.GetString("Reporting", resourceCulture);
             }
         }
         
@@ -7334,6 +7523,15 @@ namespace BaseRazorClassLibrary.Shared.ResourceFiles {
         public static string TermAndFrequency {
             get {
                 return ResourceManager.GetString("TermAndFrequency", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Term Duration is required..
+        /// </summary>
+        public static string TermDurationRequired {
+            get {
+                return ResourceManager.GetString("TermDurationRequired", resourceCulture);
             }
         }
         

@@ -10,6 +10,7 @@ using BaseRazorClassLibrary.Shared;
 using BaseRazorClassLibrary.Shared.ResourceFiles;
 using BaseRazorClassLibrary.ViewModels;
 using BaseRazorClassLibrary.ViewModels.Users;
+using System.Net.Http.Json;
 
 public partial class AddUser : ComponentWithCancellationToken
 {

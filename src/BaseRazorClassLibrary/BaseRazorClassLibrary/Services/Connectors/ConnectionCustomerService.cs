@@ -2,7 +2,6 @@ using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Models;
 using BaseRazorClassLibrary.Models.Connectors;
 using BaseRazorClassLibrary.Routes;
-using BaseRazorClassLibrary.Services.Contracts.Connectors;
 using Microsoft.AspNetCore.WebUtilities;
 using System.Net.Http.Json;
 

@@ -12,7 +12,7 @@ namespace BaseRazorClassLibrary.ViewModels.Customers
     {
         [ValidateComplexType]
         [JsonIgnore]
-        public PriceMargin Margin { get; set; } = new PriceMargin(OfferTypes:null, MarginPercentage:null);
+        public PriceMargin Margin { get; set; } = new PriceMargin(null);
         [JsonIgnore]
         public List<OfferType> OfferTypes { get; set; } = new List<OfferType>();
         [ValidateComplexType]

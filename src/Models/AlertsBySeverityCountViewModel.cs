@@ -1,0 +1,6 @@
+namespace BaseRazorClassLibrary.Models
+{
+    public class AlertsBySeverityCountViewModel
+    {
+    }
+}

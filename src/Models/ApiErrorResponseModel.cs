@@ -1,0 +1,7 @@
+namespace BaseRazorClassLibrary.Models
+{
+    public class ApiErrorResponseModel
+    {
+        public string CorrelationId { get; set; }
+    }
+}

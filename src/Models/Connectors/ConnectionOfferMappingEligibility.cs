@@ -1,0 +1,7 @@
+namespace BaseRazorClassLibrary.Models.Connectors
+{
+    public class ConnectionOfferMappingEligibility
+    {
+        public bool IsEligible { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BaseRazorClassLibrary.Models
+{
+    public class CountryCodeViewModel
+    {
+        public string Value { get; set; }
+    }
+}

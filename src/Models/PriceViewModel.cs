@@ -1,0 +1,7 @@
+namespace BaseRazorClassLibrary.Models
+{
+    public class PriceViewModel
+    {
+        public decimal Value { get; set; }
+    }
+}

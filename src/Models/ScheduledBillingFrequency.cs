@@ -1,0 +1,9 @@
+using BaseRazorClassLibrary.Enumerations;
+
+namespace BaseRazorClassLibrary.Models
+{
+    public class ScheduledBillingFrequency
+    {
+        public BillingFrequency BillingFrequency { get; set; }
+    }
+}

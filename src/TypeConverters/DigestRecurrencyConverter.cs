@@ -1,0 +1,9 @@
+using BaseRazorClassLibrary.Enumerations;
+
+namespace BaseRazorClassLibrary.TypeConverters
+{
+    public class DigestRecurrencyConverter : EnumerationConverter<DigestRecurrency>
+    {
+        protected override DigestRecurrency FromName(string name) => DigestRecurrency.FromName(name);
+    }
+}
