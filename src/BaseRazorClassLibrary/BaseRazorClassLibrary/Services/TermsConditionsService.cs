@@ -16,7 +16,7 @@ namespace BaseRazorClassLibrary.Services
 
         public async Task<HttpResponseMessage> UpdateTermsAndConditionsFile(IBrowserFile termsConditionsFile, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var content = new MultipartFormDataContent();
             if (termsConditionsFile != null)
@@ -31,19 +31,19 @@ namespace BaseRazorClassLibrary.Services
 
         public async Task<TermsConditionsViewModel> GetActiveTermsConditions(CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
             return await client.GetFromJsonAsync<TermsConditionsViewModel>("/v1/terms-conditions/active", cancellationToken);
         }
 
         public async Task<TermsConditionsViewModel> GetPendingTermsConditions(CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
             return await client.GetFromJsonAsync<TermsConditionsViewModel>("/v1/terms-conditions/pending", cancellationToken);
         }
 
         public async Task<HttpResponseMessage> AcceptTermsConditions(Guid termsConditionsId, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
             return await client.PostAsync(TermsConditionsEndpoints.TermsAcceptance(termsConditionsId), null, cancellationToken);
         }
     }

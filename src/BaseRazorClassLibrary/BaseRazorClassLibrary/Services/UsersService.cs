@@ -19,7 +19,7 @@ namespace BaseRazorClassLibrary.Services
 
         public async Task<PagedCollection<UserViewModel>> GetUsers(int pageNumber, int pageSize, string? searchValue, SortFilter sortFilter, IList<GroupViewModel> filteredGroups, Guid? resellerId, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>
             {
@@ -48,12 +48,12 @@ namespace BaseRazorClassLibrary.Services
                 parameters.Add("resellerId", resellerId.Value.ToString());
             }
 
-            return await client.GetFromJsonAsync<PagedCollection<UserViewModel>>(QueryHelpers.AddQueryString("/v1", parameters), cancellationToken);
+            return await client.GetFromJsonAsync<PagedCollection<UserViewModel>>(QueryHelpers.AddQueryString(UsersEndpoints.Base, parameters), cancellationToken);
         }
 
         public async Task<HttpResponseMessage> CreateUser(UserViewModel user, Guid? resellerId, Guid? customerId, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var endpoint = string.Empty;
             if (user.Role.Equals(UserRole.CSP))
@@ -99,7 +99,7 @@ namespace BaseRazorClassLibrary.Services
 
         public async Task<HttpResponseMessage> UpdateUser(string email, UserViewModel user, Guid? resellerId, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var endpoint = UsersEndpoints.UserByEmail(email);
             if (resellerId.HasValue)
@@ -115,7 +115,7 @@ namespace BaseRazorClassLibrary.Services
 
         public async Task<HttpResponseMessage> DeleteUser(UserViewModel user, Guid? resellerId, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var endpoint = UsersEndpoints.UserByEmail(user.Email);
             if (resellerId.HasValue)
@@ -131,7 +131,7 @@ namespace BaseRazorClassLibrary.Services
 
         public async Task<List<UserViewModel>> GetCustomerUsersWithAccess(Guid customerId, string resellerId, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var endpoint = UsersEndpoints.CustomerUserByCustomerId(customerId);
             if (!string.IsNullOrWhiteSpace(resellerId))
@@ -148,7 +148,7 @@ namespace BaseRazorClassLibrary.Services
 
         private async Task<PagedCollection<GroupViewModel>> GetGroups(int pageNumber, int pageSize, CancellationToken cancellationToken)
         {
-            var client = _clientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>
             {

@@ -18,7 +18,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<PagedCollection<ConnectionCustomerViewModel>> GetCustomerMappingAsync(Guid connectionId, int pageNumber, string companyName, int pageSize, string continuationToken, bool returnUnmappedCustomers, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>
             {
@@ -47,7 +47,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task CreateConnectionCustomerMappingAsync(ConnectionCustomerViewModel mappingViewModel, Guid connectionId, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var request = new HttpRequestMessage(HttpMethod.Post, ConnectorConnectionsEndpoints.Customers(connectionId))
             {
@@ -59,7 +59,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<IEnumerable<ConnectionCustomerViewModel>> GetPossibleConnectionCustomersAsync(Guid connectionId, string? companyName, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>();
 
@@ -78,7 +78,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<List<ConnectionCustomerViewModel>> GetConnectionMappedCustomersAsync(Guid connectionId, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var request = new HttpRequestMessage(HttpMethod.Get, ConnectorConnectionsEndpoints.MappedCustomers(connectionId));
 
@@ -90,7 +90,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<ConnectionCustomerViewModel> GetCustomerConnectionMappingAsync(Guid connectionId, Guid customerId, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var request = new HttpRequestMessage(HttpMethod.Get, ConnectorConnectionsEndpoints.CustomerConnectionMapping(customerId, connectionId));
 

@@ -18,7 +18,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<PagedCollection<ConnectionOfferViewModel>> GetConnectionOffersAsync(Guid connectionId, int pageNumber, string offerName, int pageSize, string continuationToken, bool returnUnmappedOffers, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>
             {
@@ -47,7 +47,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task CreateConnectionOfferAsync(ConnectionOfferViewModel mappingViewModel, Guid connectionId, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var request = new HttpRequestMessage(HttpMethod.Post, ConnectorConnectionsEndpoints.Offers(connectionId))
             {
@@ -59,7 +59,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<IEnumerable<ConnectionOfferViewModel>> GetPossibleConnectionOffersAsync(Guid connectionId, string offerName, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>();
 
@@ -78,7 +78,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<ConnectionOfferViewModel> GetOfferConnectionMappingAsync(Guid connectionId, Guid offerId, string offerSegment, string offerTerm, string offerBillingFrequency, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>
             {
@@ -104,7 +104,7 @@ namespace BaseRazorClassLibrary.Services.Connectors
 
         public async Task<bool> GetOfferMappingEligibilityAsync(Guid connectionId, Guid offerId, string offerSegment, string offerTerm, string offerBillingFrequency, CancellationToken cancellationToken)
         {
-            var client = _httpClientFactory.CreateClient("EvbeBexAPIAuthenticatedClient");
+            var client = _httpClientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
             var parameters = new Dictionary<string, string>
             {
