@@ -57,7 +57,7 @@ public class InputImageFile : ComponentBase
 		__builder.AddAttribute(4, "style", $"object-fit: {BackgroundFit};\n        max-width: min(100%, {Width}px);\n        max-height: min(100%, {Height}px);\n        aspect-ratio: {Width}/{Height};\n        width: {Width}px;\n        height: {Height}px;");
 		__builder.AddAttribute(5, "class", "image-input-wrapper p-3");
 		__builder.AddAttribute(6, "src", fileChanged
-			? "data:" + File!.Base64Uri
+			? File!.Base64Uri
 			: InitialImageUrl is not null && !removedImage ? InitialImageUrl : DefaultFileSource);
 		__builder.AddAttribute(7, "loading", "lazy");
 		__builder.CloseElement();
