@@ -60,7 +60,7 @@ public class InteractiveComponentsTests : ComponentTestContext
         Assert.True(SpinWait.SpinUntil(() => searches.Count > 0, 3000));
         Assert.Equal(new[] { "cont" }, searches);
 
-        cut.InvokeAsync(() => cut.Instance.CloseDropdown());
+        cut.InvokeAsync(() => cut.Instance.CloseDropdown()).Wait();
         Assert.Contains("d-none", cut.Find(".dropdown-menu").ClassName);
         JSInterop.VerifyInvoke("destroyDropdownPopper");
     }

@@ -98,6 +98,7 @@ public class TableTests : ComponentTestContext
     public void Table_shows_the_empty_state_message()
     {
         var cut = Render<TableHost>(p => p.Add(x => x.Pages, args => NumberedPage(args, 0)).Add(x => x.Headers, Headers));
+        cut.WaitForAssertion(() => Assert.Single(cut.Instance.Requests));
 
         cut.WaitForAssertion(() => Assert.Equal("No records were found with your search criteria. Try another search.", cut.Find("td.dataTables_empty").TextContent));
         Assert.Equal("2", cut.Find("td.dataTables_empty").GetAttribute("colspan"));
