@@ -41,7 +41,13 @@ public class PortalApiStandIn
     }
 
     /// <summary>What is stored at a path now (an item of a list by its id too), or null.</summary>
-    public JsonNode? Get(string path) => Find(Normalize(path), out _, out _);
+    public JsonNode? Get(string path)
+    {
+        lock (store)
+        {
+            return Find(Normalize(path), out _, out _, out _)?.DeepClone();
+        }
+    }
 
     public static WebApplication Build(WebApplicationBuilder builder, JsonObject seed)
     {
@@ -89,11 +95,11 @@ public class PortalApiStandIn
 
         lock (store)
         {
-            var stored = Find(path, out var parentList, out var item);
+            var stored = Find(path, out var found, out var parentList, out var item);
             switch (request.Method)
             {
                 case "GET":
-                    return stored is null ? NotFound(path) : Results.Json(Page(stored, request));
+                    return found ? Results.Content(Page(stored, request)?.ToJsonString() ?? "null", "application/json") : NotFound(path);
                 case "HEAD":
                     return stored is null || stored is JsonArray { Count: 0 } ? Results.NotFound() : Results.Ok();
                 case "POST":
@@ -101,7 +107,7 @@ public class PortalApiStandIn
                     {
                         list.Add(WithId(body));
                     }
-                    else if (stored is null)
+                    else if (!found)
                     {
                         store[path] = new JsonArray(WithId(body));
                     }
@@ -127,7 +133,7 @@ public class PortalApiStandIn
                     }
                     return Results.Ok();
                 case "DELETE":
-                    if (stored is null)
+                    if (!found)
                     {
                         return NotFound(path);
                     }
@@ -146,11 +152,12 @@ public class PortalApiStandIn
         }
     }
 
-    private JsonNode? Find(string path, out JsonArray? parentList, out JsonNode? item)
+    private JsonNode? Find(string path, out bool found, out JsonArray? parentList, out JsonNode? item)
     {
         parentList = null;
         item = null;
-        if (store.TryGetValue(path, out var stored))
+        found = store.TryGetValue(path, out var stored);
+        if (found)
         {
             return stored;
         }
@@ -162,6 +169,7 @@ public class PortalApiStandIn
             item = list.FirstOrDefault(x => x is JsonObject o && o.Any(p => p.Key.Equals("id", StringComparison.OrdinalIgnoreCase)
                                                                         && string.Equals(p.Value?.ToString(), id, StringComparison.OrdinalIgnoreCase)));
             parentList = item is null ? null : list;
+            found = item is not null;
         }
         return item;
     }
@@ -178,7 +186,7 @@ public class PortalApiStandIn
         }
     }
 
-    private static JsonNode? Page(JsonNode stored, HttpRequest request)
+    private static JsonNode? Page(JsonNode? stored, HttpRequest request)
     {
         if (stored is not JsonArray list
             || !int.TryParse(request.Query["pageNumber"], out var pageNumber)
