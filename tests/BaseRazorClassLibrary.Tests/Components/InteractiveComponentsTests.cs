@@ -40,7 +40,7 @@ public class InteractiveComponentsTests : ComponentTestContext
     }
 
     [Fact]
-    public void SearchableSelect_searches_and_closes_when_javascript_calls_CloseDropdown()
+    public async Task SearchableSelect_searches_and_closes_when_javascript_calls_CloseDropdown()
     {
         var searches = new List<string>();
         var cut = Render<SearchableSelect>(p => p
@@ -60,7 +60,7 @@ public class InteractiveComponentsTests : ComponentTestContext
         Assert.True(SpinWait.SpinUntil(() => searches.Count > 0, 3000));
         Assert.Equal(new[] { "cont" }, searches);
 
-        cut.InvokeAsync(() => cut.Instance.CloseDropdown()).Wait();
+        await cut.InvokeAsync(() => cut.Instance.CloseDropdown());
         Assert.Contains("d-none", cut.Find(".dropdown-menu").ClassName);
         JSInterop.VerifyInvoke("destroyDropdownPopper");
     }
