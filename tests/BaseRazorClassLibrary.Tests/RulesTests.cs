@@ -100,6 +100,21 @@ public class RulesTests
     }
 
     [Fact]
+    public void NavigationManager_reads_typed_query_string_values()
+    {
+        using var ctx = new Bunit.BunitContext();
+        var navigation = ctx.Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>();
+        navigation.NavigateTo("/Customers?page=3&search=contoso&showAll=true&days=x");
+
+        Assert.True(navigation.TryGetQueryString("page", out int page) && page == 3);
+        Assert.True(navigation.TryGetQueryString("search", out string search) && search == "contoso");
+        Assert.True(navigation.TryGetQueryString("showAll", out bool showAll) && showAll);
+        Assert.False(navigation.TryGetQueryString("days", out int _));
+        Assert.False(navigation.TryGetQueryString("missing", out string missing));
+        Assert.Null(missing);
+    }
+
+    [Fact]
     public void SubscriptionEditableFields_follow_the_offer_type()
     {
         var license = SubscriptionEditableFields.GetSubscriptionEditableFieldsByOfferType(OfferType.FromName("license"));
