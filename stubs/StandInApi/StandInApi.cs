@@ -5,8 +5,9 @@
 //     "errors": { "POST /v1/csp/users": { "statusCode": 400, "type": "...", "correlationId": "..." } } }
 // GET returns what is stored at the path, or the item of the parent list whose id is the last segment; a list is
 // returned as a PagedCollection when pageNumber and pageSize are asked (from the X-ContinuationToken offset when
-// that header is sent). HEAD answers 200 when something non-empty is stored. POST adds to the list at the path
-// (or stores), PUT replaces, PATCH merges, DELETE removes. An unknown path answers 404 with an error body.
+// that header is sent); a stored string is answered as plain text, as the API answers its URLs and slugs.
+// HEAD answers 200 when something non-empty is stored. POST adds to the list at the path (or stores), PUT replaces,
+// PATCH merges, DELETE removes. An unknown path answers 404 with an error body.
 // GET /v1/users/claimsToken answers a JWT it signs itself from the seeded claims.
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
@@ -99,7 +100,14 @@ public class PortalApiStandIn
             switch (request.Method)
             {
                 case "GET":
-                    return found ? Results.Content(Page(stored, request)?.ToJsonString() ?? "null", "application/json") : NotFound(path);
+                    if (!found)
+                    {
+                        return NotFound(path);
+                    }
+                    var answer = Page(stored, request);
+                    return answer is JsonValue stringValue && stringValue.TryGetValue(out string? text)
+                        ? Results.Text(text)
+                        : Results.Content(answer?.ToJsonString() ?? "null", "application/json");
                 case "HEAD":
                     return stored is null || stored is JsonArray { Count: 0 } ? Results.NotFound() : Results.Ok();
                 case "POST":
