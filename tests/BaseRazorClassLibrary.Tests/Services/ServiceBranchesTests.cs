@@ -53,7 +53,7 @@ public class ServiceBranchesTests
         var service = new ClaimsTokenService(storage, api.ClientFactory);
 
         Assert.Equal("customer", await service.GetUserRole());
-        var stored = storage.Items["user_token"];
+        Assert.NotNull(storage.Items["user_token"]);
         Assert.Equal("customer", await service.GetUserRole());
         Assert.Single(api.Requests); // the stored token served the second call
 
@@ -61,7 +61,6 @@ public class ServiceBranchesTests
         storage.Items["user_token"] = new JwtSecurityTokenHandler().WriteToken(expired);
         Assert.Equal("customer", await service.GetUserRole());
         Assert.Equal(2, api.Requests.Count());
-        Assert.NotNull(stored);
     }
 
     [Fact]
