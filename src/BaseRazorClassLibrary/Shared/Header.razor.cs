@@ -108,7 +108,7 @@ namespace BaseRazorClassLibrary.Shared
 
             BuildDropdownMenu(builder, 36, "menu-item me-lg-2 " + IsActive("Reporting") + " " + HideComponent("", "Reporting.View"), IsActive("Reporting"), "Reporting", items =>
             {
-                BuildMenuLink(items, 20, "menu-item " + IsActive("Reporting?tab=business"), "/Reporting?tab=business", "business", IconMarkup("graph-up", "span", 6));
+                BuildMenuLink(items, 20, "menu-item " + IsActive("Reporting?tab=business"), "/Reporting?tab=business", "Business", IconMarkup("graph-up", "span", 6));
                 BuildMenuLink(items, 21, "menu-item " + IsActive("Reporting?tab=azureplan"), "/Reporting?tab=azureplan", "azureplan", IconMarkup("cloud"));
                 BuildMenuLink(items, 22, "menu-item " + IsActive("Reporting?tab=Subscriptions") + " " + HideComponentForRole(UserRole.Customer.Name), "/Reporting?tab=Subscriptions", "Subscriptions", IconMarkup("calendar-2", "span", 5));
                 BuildMenuLink(items, 23, "menu-item " + IsActive("Reporting?tab=GeneratedReports") + " " + HideComponentForRole(UserRole.Customer.Name), "/Reporting?tab=GeneratedReports", "GeneratedReports", IconMarkup("document", "span", 2));
@@ -134,9 +134,9 @@ namespace BaseRazorClassLibrary.Shared
 
                     BuildFlyoutMenu(items, 23, "menu-item menu-lg-down-accordion " + IsActive("RiskCenter") + " " + HideComponent("", "Alerts.View"), IconMarkup("shield", "span", 2), "RiskCenter", subItems =>
                     {
-                        BuildSubMenuBulletLink(subItems, 20, "RiskCenter?tab=overview", "RiskCenter?tab=overview", "overview");
-                        BuildSubMenuBulletLink(subItems, 21, "RiskCenter?tab=azure", "/RiskCenter?tab=azure", "azure");
-                        BuildSubMenuBulletLink(subItems, 22, "RiskCenter?tab=pec", "/RiskCenter?tab=pec", "pec");
+                        BuildSubMenuBulletLink(subItems, 20, "RiskCenter?tab=overview", "RiskCenter?tab=overview", "Overview");
+                        BuildSubMenuBulletLink(subItems, 21, "RiskCenter?tab=azure", "/RiskCenter?tab=azure", "Azure");
+                        BuildSubMenuBulletLink(subItems, 22, "RiskCenter?tab=pec", "/RiskCenter?tab=pec", "PEC");
                     });
 
                     BuildMenuLink(items, 24, "menu-item " + IsActive("Connectors") + " " + HideComponent("", "Connectors.View"), "/Connectors", "Connectors", IconMarkup("fasten", "span", 2));

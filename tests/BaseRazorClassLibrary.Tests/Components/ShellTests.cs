@@ -9,6 +9,7 @@ using BaseRazorClassLibrary.Shared.Layouts;
 using BaseRazorClassLibrary.ViewModels.TermsConditions;
 using Blazored.LocalStorage;
 using Bunit;
+using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -118,7 +119,7 @@ public class ShellTests : ComponentTestContext
         Assert.DoesNotContain("d-none", cut.Find("a[href='/Resellers']").ParentElement!.ClassName);
         Assert.Single(cut.FindAll("#kt_app_header_menu a[href='/Customers']"));
         Assert.Single(cut.FindAll("#kt_app_header_menu a[href='/Users']"));
-        Assert.Equal("business", cut.Find("a[href='/Reporting?tab=business'] .menu-title").TextContent);
+        Assert.Equal("Business", cut.Find("a[href='/Reporting?tab=business'] .menu-title").TextContent);
         Assert.Contains("Ana Silva", cut.FindComponent<LoginDisplay>().Markup);
     }
 
@@ -157,6 +158,8 @@ public class ShellTests : ComponentTestContext
     [Fact]
     public void CultureSelector_stores_the_chosen_culture_and_reloads()
     {
+        var navigation = Services.GetRequiredService<BunitNavigationManager>();
+        navigation.NavigateTo("/Dashboard");
         var cut = Render<CultureSelector>();
         Assert.Equal("English", cut.Find("[data-kt-menu-trigger]").TextContent.Trim());
 
@@ -164,6 +167,8 @@ public class ShellTests : ComponentTestContext
 
         var stored = JSInterop.VerifyInvoke("localStorage.setItem");
         Assert.Equal(("culture", "\"pt-PT\""), ((string)stored.Arguments[0]!, (string)stored.Arguments[1]!));
+        var reload = navigation.History.First();
+        Assert.Equal(("http://localhost/Dashboard", true), (reload.Uri, reload.Options.ForceLoad));
     }
 
     [Fact]
