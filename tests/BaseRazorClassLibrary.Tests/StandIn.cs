@@ -51,7 +51,7 @@ public sealed class StandIn : IAsyncDisposable
         foreach (var name in ClientNames)
         {
             services.AddHttpClient(name, client => client.BaseAddress = server.BaseAddress)
-                .ConfigurePrimaryHttpMessageHandler(() => server.CreateHandler());
+                .ConfigurePrimaryHttpMessageHandler(() => new BrowserLikeHandler(server.CreateHandler()));
         }
     }
 
@@ -59,4 +59,17 @@ public sealed class StandIn : IAsyncDisposable
     public IEnumerable<string> Requests => Api.Requests.Select(Uri.UnescapeDataString);
 
     public ValueTask DisposeAsync() => app.DisposeAsync();
+}
+
+/// <summary>
+/// Answers after a yield, as the browser's fetch does: an in-process answer that completed at once would let
+/// a component go on inside the render batch that started the request, which no host does.
+/// </summary>
+internal sealed class BrowserLikeHandler(HttpMessageHandler inner) : DelegatingHandler(inner)
+{
+    protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+    {
+        await Task.Yield();
+        return await base.SendAsync(request, cancellationToken);
+    }
 }

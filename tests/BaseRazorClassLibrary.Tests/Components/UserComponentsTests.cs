@@ -34,7 +34,7 @@ public class UserComponentsTests : ComponentTestContext
     }
 
     [Fact]
-    public void AddUser_creates_a_csp_user_and_raises_its_callback_when_the_success_is_closed()
+    public async Task AddUser_creates_a_csp_user_and_raises_its_callback_when_the_success_is_closed()
     {
         var api = StartApi(Seed());
         var updated = false;
@@ -48,7 +48,7 @@ public class UserComponentsTests : ComponentTestContext
         var posted = api.Api.Get("/v1/csp/users")![0]!;
         Assert.Equal(("ana@contoso.com", "Admins", "csp"), (posted["email"]!.ToString(), posted["groups"]![0]!["name"]!.ToString(), posted["role"]!["name"]!.ToString()));
 
-        cut.Find("button.swal2-confirm").Click();
+        await cut.Find("button.swal2-confirm").ClickAsync(new());
         Assert.True(updated);
         Assert.Empty(cut.FindAll(".swal2-container"));
     }
@@ -119,7 +119,7 @@ public class UserComponentsTests : ComponentTestContext
 
         cut.WaitForAssertion(() => Assert.Equal("User deleted successfully!", cut.Find(".swal2-html-container").TextContent.Replace("Eva Lopes", "").Trim()));
         Assert.Null(api.Api.Get("/v1/users/eva@contoso.com"));
-        cut.Find("button.swal2-confirm").Click();
+        await cut.Find("button.swal2-confirm").ClickAsync(new());
         Assert.True(deleted);
     }
 }
