@@ -31,7 +31,7 @@ namespace BaseRazorClassLibrary.Enumerations
 
         private class SixtyDayRange : DayRange
         {
-            public SixtyDayRange() : base(1, nameof(SixtyDayRange).ToLowerInvariant())
+            public SixtyDayRange() : base(2, nameof(SixtyDayRange).ToLowerInvariant())
             {
             }
 
@@ -43,7 +43,7 @@ namespace BaseRazorClassLibrary.Enumerations
 
         private class NinetyDayRange : DayRange
         {
-            public NinetyDayRange() : base(1, nameof(NinetyDayRange).ToLowerInvariant())
+            public NinetyDayRange() : base(3, nameof(NinetyDayRange).ToLowerInvariant())
             {
 
             }

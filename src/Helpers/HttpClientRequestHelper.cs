@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Text.Json;
 using System.Threading.Tasks;
 using System.Threading;
 using BaseRazorClassLibrary.ViewModels;
@@ -39,7 +40,7 @@ namespace BaseRazorClassLibrary.Helpers
             }
             
             // Try to get the error response object
-            ErrorResponseViewModel? errorResponse = await responseMessage.Content.ReadFromJsonAsync<ErrorResponseViewModel>(cancellationToken);
+            ErrorResponseViewModel? errorResponse = await responseMessage.Content.ReadErrorResponseAsync(cancellationToken);
 
             // Error controlled from the API.
             if (errorResponse != null)
@@ -48,6 +49,21 @@ namespace BaseRazorClassLibrary.Helpers
             }
 
             throw new Exception(customExceptionMessage);
+        }
+
+        /// <summary>
+        /// Reads the API's error response, or null when the body is not one (empty, plain text or HTML).
+        /// </summary>
+        public static async Task<ErrorResponseViewModel?> ReadErrorResponseAsync(this HttpContent content, CancellationToken cancellationToken = default)
+        {
+            try
+            {
+                return await content.ReadFromJsonAsync<ErrorResponseViewModel>(cancellationToken);
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
         }
     }
 }

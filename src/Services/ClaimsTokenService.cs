@@ -44,7 +44,7 @@ public class ClaimsTokenService : IClaimsTokenService
             claims = await GetClaimsFromClaimsToken();
         }
 
-        return claims;
+        return claims ?? Enumerable.Empty<Claim>();
     }
 
     public async Task<HashSet<string>> GetPermissions()
@@ -58,14 +58,14 @@ public class ClaimsTokenService : IClaimsTokenService
     {
         var claims = await TryGetClaimsAndSetIfNotSet();
 
-        return claims.Where(x => x.Type.Equals("role")).FirstOrDefault().Value;
+        return claims.Where(x => x.Type.Equals("role")).FirstOrDefault()?.Value;
     }
 
     public async Task<string> GetUserId()
     {
         var claims = await TryGetClaimsAndSetIfNotSet();
 
-        return claims.Where(x => x.Type.Equals("nameid")).FirstOrDefault().Value;
+        return claims.Where(x => x.Type.Equals("nameid")).FirstOrDefault()?.Value;
     }
 
     public async Task<Guid?> GetUserContextId()

@@ -43,7 +43,7 @@ public class DashboardService : IDashboardService
     {
         var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
-        var requestContent = new MultipartFormDataContent();
+        using var requestContent = new MultipartFormDataContent();
 
         if (carouselPanels is not null && carouselPanels.Count > 0)
         {

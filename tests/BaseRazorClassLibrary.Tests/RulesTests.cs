@@ -9,6 +9,7 @@ using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Models;
 using BaseRazorClassLibrary.Shared.ResourceFiles;
 using BaseRazorClassLibrary.Validators;
+using BaseRazorClassLibrary.ViewModels.Offers;
 using BaseRazorClassLibrary.ViewModels.Subscriptions;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Localization;
@@ -30,6 +31,14 @@ public class RulesTests
     }
 
     [Fact]
+    public void Enumerations_list_every_value_under_an_id_of_its_own()
+    {
+        Assert.Same(FileStatus.ReadyToBeGenerated, FileStatus.FromName("readytobegenerated"));
+        Assert.NotEqual(SeekOperation.Last, SeekOperation.PageIndex);
+        Assert.Equal(new[] { DayRange.Thirty, DayRange.Sixty, DayRange.Ninety }, new[] { DayRange.Ninety, DayRange.Thirty, DayRange.Sixty }.Order()); // by id
+    }
+
+    [Fact]
     public void TermDuration_prices_per_billing_frequency_and_refuses_unsupported_ones()
     {
         Assert.Equal(new[] { BillingFrequency.OneTime, BillingFrequency.Monthly, BillingFrequency.Annual }, TermDuration.OneYear.GetAllowedBillingFrequencies());
@@ -38,6 +47,16 @@ public class RulesTests
         Assert.Equal(100m, TermDuration.ThreeYears.CalculatePriceWithBillingFrequency(100m, BillingFrequency.Triennial));
         Assert.Throws<ArgumentException>(() => TermDuration.OneMonth.CalculatePriceWithBillingFrequency(10m, BillingFrequency.Annual));
         Assert.True(TermDuration.OneYear.IsEquivalentBillingFrequency(BillingFrequency.Annual));
+
+        Assert.Equal(10m, TermDuration.OneMonth.CalculatePriceWithBillingFrequency(10m, BillingFrequency.OneTime));
+        Assert.Equal(36m, TermDuration.SixYears.CalculatePriceWithBillingFrequency(72m, BillingFrequency.Triennial));
+        foreach (var term in TermDuration.List())
+        {
+            foreach (var billingFrequency in term.GetAllowedBillingFrequencies())
+            {
+                term.CalculatePriceWithBillingFrequency(72m, billingFrequency); // every allowed frequency has a price
+            }
+        }
     }
 
     [Fact]
@@ -66,6 +85,16 @@ public class RulesTests
         Assert.True(exclusive.IsValid(1.5m));
         Assert.False(inclusive.IsValid("not a number"));
         Assert.True(inclusive.IsValid(null));
+    }
+
+    [Fact]
+    public void PriceListReportFile_needs_a_provider_instance()
+    {
+        var reportFile = new PriceListReportFileViewModel { Market = "PT", OfferType = "license" };
+        var results = new List<ValidationResult>();
+
+        Assert.False(Validator.TryValidateObject(reportFile, new ValidationContext(reportFile), results, validateAllProperties: true));
+        Assert.Equal(Resources.ProviderInstanceRequired, Assert.Single(results).ErrorMessage);
     }
 
     [Fact]

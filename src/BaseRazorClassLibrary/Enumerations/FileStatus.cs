@@ -15,7 +15,7 @@ namespace BaseRazorClassLibrary.Enumerations
         [JsonConstructor]
         public FileStatus (string name) : this(FromName(name).Id, name){}
         
-        public static IEnumerable<FileStatus> List() => new[] { Queued,Processing,Available, Failed,};
+        public static IEnumerable<FileStatus> List() => new[] { Queued,Processing,Available, Failed, ReadyToBeGenerated };
 
         public static FileStatus FromName(string name)
         {

@@ -8,7 +8,7 @@ namespace BaseRazorClassLibrary.Enumerations
         public static SeekOperation Previous = new SeekOperation(2, nameof(Previous).ToLowerInvariant());
         public static SeekOperation First = new SeekOperation(3, nameof(First).ToLowerInvariant());
         public static SeekOperation Last = new SeekOperation(4, nameof(Last).ToLowerInvariant());
-        public static SeekOperation PageIndex = new SeekOperation(4, nameof(PageIndex).ToLowerInvariant());
+        public static SeekOperation PageIndex = new SeekOperation(5, nameof(PageIndex).ToLowerInvariant());
 
         private SeekOperation(int id, string name) : base (id,name){}
 

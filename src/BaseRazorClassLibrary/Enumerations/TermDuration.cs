@@ -78,7 +78,7 @@ namespace BaseRazorClassLibrary.Enumerations
             public override decimal CalculatePriceWithBillingFrequency(decimal price,
                 BillingFrequency billingFrequency)
             {
-                if (!billingFrequency.Equals(BillingFrequency.Monthly) && !billingFrequency.Equals(BillingFrequency.None))
+                if (!billingFrequency.Equals(BillingFrequency.Monthly) && !billingFrequency.Equals(BillingFrequency.None) && !billingFrequency.Equals(BillingFrequency.OneTime))
                     throw new ArgumentException(
                         $"The Term: {Name} does not support billingFrequency: {billingFrequency.Name}");
                     
@@ -183,6 +183,7 @@ namespace BaseRazorClassLibrary.Enumerations
             {
                 if (billingFrequency.Equals(BillingFrequency.Annual)) return Math.Round(price / 6, 2);
                 if (billingFrequency.Equals(BillingFrequency.Monthly)) return Math.Round(price / 72, 2);
+                if (billingFrequency.Equals(BillingFrequency.Triennial)) return Math.Round(price / 2, 2);
 
                 if (!billingFrequency.Equals(BillingFrequency.OneTime))
                     throw new ArgumentException(

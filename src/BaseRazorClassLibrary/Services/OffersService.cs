@@ -185,7 +185,7 @@ public class OffersService : IOffersService
         {
             if (!response.IsSuccessStatusCode)
             {
-                var errors = await response.Content?.ReadFromJsonAsync<ErrorResponseViewModel>();
+                var errors = await response.Content.ReadErrorResponseAsync();
                 if (errors != null)
                 {
                     throw new ApiErrorException(errors);
@@ -212,7 +212,7 @@ public class OffersService : IOffersService
             if (!response.IsSuccessStatusCode)
 
             {
-                var errors = await response.Content?.ReadFromJsonAsync<ErrorResponseViewModel>();
+                var errors = await response.Content.ReadErrorResponseAsync();
                 if (errors != null)
                 {
                     throw new ApiErrorException(errors);

@@ -35,7 +35,7 @@ public class PortalAdministrationService : IPortalAdministrationService
     public async Task<HttpResponseMessage> UpdatePortalBranding(ImageFile companyLogo, ImageFile favicon, ImageFile loginPageFooterImage, bool removeLoginPageFooterImage, string pageTitle, string themePrimaryColor, CancellationToken cancellationToken)
     {
         HttpClient client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
-        MultipartFormDataContent form = new MultipartFormDataContent();
+        using MultipartFormDataContent form = new MultipartFormDataContent();
 
         if (companyLogo.File != null)
         {

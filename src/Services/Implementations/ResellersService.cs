@@ -65,7 +65,7 @@ public class ResellersService : IResellersService
 
     public async Task<string> GetResellerCustomDomainById(Guid id, CancellationToken cancellationToken)
     {
-        string customDomain = await _sessionStorageService.GetItem("ResellerCustomDomain");
+        string customDomain = await _sessionStorageService.GetItem($"ResellerCustomDomain{id}");
 
         if (!string.IsNullOrWhiteSpace(customDomain))
         {
@@ -74,7 +74,7 @@ public class ResellersService : IResellersService
 
         ResellerViewModel reseller = await _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient").GetFromJsonAsync<ResellerViewModel>(ResellersEndpoints.GetReseller(id), cancellationToken);
         customDomain = reseller?.CustomDomain?.CustomDomain;        
-        await _sessionStorageService.SetItem("ResellerCustomDomain", customDomain);
+        await _sessionStorageService.SetItem($"ResellerCustomDomain{id}", customDomain);
         
         return customDomain;
     }

@@ -33,16 +33,22 @@ public class ServiceBranchesTests
     public async Task Reseller_custom_domain_comes_from_session_storage_before_the_api()
     {
         var resellerId = Guid.NewGuid();
-        await using var api = StandIn.Start($$"""{ "/v1/Resellers": [ { "id": "{{resellerId}}", "customDomain": { "customDomain": "portal.contoso.com" } } ] }""");
+        var otherResellerId = Guid.NewGuid();
+        await using var api = StandIn.Start($$"""
+            { "/v1/Resellers": [ { "id": "{{resellerId}}", "customDomain": { "customDomain": "portal.contoso.com" } },
+                                 { "id": "{{otherResellerId}}", "customDomain": { "customDomain": "portal.fabrikam.com" } } ] }
+            """);
         var storage = new BrowserStorage();
         var service = new ResellersService(api.ClientFactory, new ConfigurationBuilder().Build(), new SessionStorageService(storage));
 
         Assert.Equal("portal.contoso.com", await service.GetResellerCustomDomainById(resellerId, CancellationToken.None));
-        Assert.Equal("portal.contoso.com", storage.Items["ResellerCustomDomain"]);
+        Assert.Equal("portal.contoso.com", storage.Items[$"ResellerCustomDomain{resellerId}"]);
 
-        storage.Items["ResellerCustomDomain"] = "cached.contoso.com";
+        storage.Items[$"ResellerCustomDomain{resellerId}"] = "cached.contoso.com";
         Assert.Equal("cached.contoso.com", await service.GetResellerCustomDomainById(resellerId, CancellationToken.None));
         Assert.Single(api.Requests);
+
+        Assert.Equal("portal.fabrikam.com", await service.GetResellerCustomDomainById(otherResellerId, CancellationToken.None));
     }
 
     [Fact]
@@ -60,6 +66,17 @@ public class ServiceBranchesTests
         var expired = new JwtSecurityToken(claims: new[] { new Claim("role", "csp") }, notBefore: DateTime.UtcNow.AddHours(-2), expires: DateTime.UtcNow.AddHours(-1));
         storage.Items["user_token"] = new JwtSecurityTokenHandler().WriteToken(expired);
         Assert.Equal("customer", await service.GetUserRole());
+        Assert.Equal(2, api.Requests.Count());
+    }
+
+    [Fact]
+    public async Task Claims_are_empty_when_no_claims_token_can_be_had()
+    {
+        await using var api = StandIn.Start("""{ "errors": { "GET /v1/users/claimsToken": { "statusCode": 500 } } }""");
+        var service = new ClaimsTokenService(new BrowserStorage(), api.ClientFactory);
+
+        Assert.Empty(await service.GetPermissions());
+        Assert.Null(await service.GetUserRole());
         Assert.Equal(2, api.Requests.Count());
     }
 

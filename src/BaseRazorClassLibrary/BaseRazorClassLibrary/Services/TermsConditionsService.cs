@@ -18,7 +18,7 @@ namespace BaseRazorClassLibrary.Services
         {
             var client = _clientFactory.CreateClient("CloudCockpitAPIAuthenticatedClient");
 
-            var content = new MultipartFormDataContent();
+            using var content = new MultipartFormDataContent();
             if (termsConditionsFile != null)
             {
                 var fileContent = new StreamContent(termsConditionsFile.OpenReadStream(termsConditionsFile.Size), Convert.ToInt32(termsConditionsFile.Size));

@@ -90,7 +90,7 @@ namespace BaseRazorClassLibrary.ViewModels.Offers
                 BillingType = BillingType,
                 ERPPrice = GetMonthlyERPPrice(),
                 ListPrice = GetMonthlyListPrice(),
-                Terms = BasePrices.Select(x => x.TermDuration).ToList(),
+                Terms = BasePrices.Select(x => x.TermDuration).Distinct().ToList(),
                 BillingFrequencies = BasePrices.SelectMany(x => x.BillingFrequencies).Distinct().ToList(),
                 IsAddon = IsAddon,
                 MinQuantity = MinQuantity,

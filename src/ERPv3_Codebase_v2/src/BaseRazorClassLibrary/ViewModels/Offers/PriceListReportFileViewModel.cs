@@ -7,7 +7,7 @@ namespace BaseRazorClassLibrary.ViewModels.Offers
     public class PriceListReportFileViewModel
     {
         [Required(ErrorMessageResourceName = nameof(Resources.ProviderInstanceRequired), ErrorMessageResourceType = typeof(Resources))]
-        public Guid ProviderInstanceId { get; set; }
+        public Guid? ProviderInstanceId { get; set; }
         public Guid? ResellerId { get; set; }
         [Required(ErrorMessageResourceName = nameof(Resources.MarketRequired), ErrorMessageResourceType = typeof(Resources))]
         public string? Market { get; set; }
