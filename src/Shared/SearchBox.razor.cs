@@ -139,13 +139,20 @@ namespace BaseRazorClassLibrary.Shared
             timer.Start();
         }
 
-        private void InvokeCallback(Object source, ElapsedEventArgs e)
+        private async void InvokeCallback(Object source, ElapsedEventArgs e)
         {
             if (searchValue is not null && ((!string.IsNullOrWhiteSpace(searchValue) && searchValue.Length >= MinSearchLength)
                 || string.IsNullOrEmpty(searchValue))
                 )
             {
-                SearchEventCallback.InvokeAsync(searchValue);
+                try
+                {
+                    await InvokeAsync(() => SearchEventCallback.InvokeAsync(searchValue));
+                }
+                catch (Exception exception)
+                {
+                    await DispatchExceptionAsync(exception);
+                }
             }
         }
 

@@ -303,7 +303,14 @@ namespace BaseRazorClassLibrary.Shared
         {
             if (!string.IsNullOrWhiteSpace(_currentSearchValue) && _currentSearchValue.Length >= MinimumSearchCharacters)
             {
-                await InvokeAsync(() => { SearchCallback.InvokeAsync(_currentSearchValue); });
+                try
+                {
+                    await InvokeAsync(() => SearchCallback.InvokeAsync(_currentSearchValue));
+                }
+                catch (Exception exception)
+                {
+                    await DispatchExceptionAsync(exception);
+                }
             }
         }
 

@@ -3,6 +3,7 @@
 //   { "/v1/dashboard/summary": { ... }, "/v1/Resellers": [ { "id": "...", ... } ],
 //     "claims": { "role": "csp", "Permissions": ["User.Create"], "nameid": "...", ... },
 //     "errors": { "POST /v1/csp/users": { "statusCode": 400, "type": "...", "correlationId": "..." } } }
+// An error with a "body" string answers that text as HTML instead, as a gateway in front of the API does.
 // GET returns what is stored at the path, or the item of the parent list whose id is the last segment; a list is
 // returned as a PagedCollection when pageNumber and pageSize are asked (from the X-ContinuationToken offset when
 // that header is sent); a stored string is answered as plain text, as the API answers its URLs and slugs.
@@ -72,7 +73,10 @@ public class PortalApiStandIn
 
         if (errors[$"{request.Method} {path}"] is JsonObject error)
         {
-            return Results.Json(error, statusCode: error["statusCode"]?.GetValue<int>() ?? 400);
+            var statusCode = error["statusCode"]?.GetValue<int>() ?? 400;
+            return error["body"] is JsonValue text
+                ? Results.Text(text.ToString(), "text/html", statusCode: statusCode)
+                : Results.Json(error, statusCode: statusCode);
         }
 
         if (HttpMethods.IsGet(request.Method) && path.Equals("/v1/users/claimsToken", StringComparison.OrdinalIgnoreCase))

@@ -14,7 +14,7 @@ using System.Security.Claims;
 
 namespace BaseRazorClassLibrary.Shared
 {
-    public class Header : ComponentBase, IDisposable
+    public class Header : ComponentBase, IAsyncDisposable
     {
         [Inject]
         NavigationManager navigationManager { get; set; }
@@ -49,6 +49,7 @@ namespace BaseRazorClassLibrary.Shared
         private IJSObjectReference appziModule;
         private IJSObjectReference clarityModule;
         private string[] settings;
+        private bool hasInitializedWidgets;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -169,7 +170,7 @@ namespace BaseRazorClassLibrary.Shared
             builder.AddAttribute(42, "class", "app-header-menu app-header-mobile-drawer align-items-stretch");
             builder.OpenElement(43, "div");
             builder.AddAttribute(44, "class", "menu menu-rounded menu-column menu-lg-row my-5 my-lg-0 align-items-stretch fw-semibold px-2 px-lg-0");
-            if (announcekitSlug != null)
+            if (!string.IsNullOrEmpty(announcekitSlug))
             {
                 builder.OpenElement(45, "div");
                 builder.AddAttribute(46, "class", "menu-item me-lg-1 d-flex align-items-center");
@@ -293,8 +294,9 @@ namespace BaseRazorClassLibrary.Shared
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
-            if (firstRender)
+            if (!isInitializing && !hasInitializedWidgets)
             {
+                hasInitializedWidgets = true;
 
                 if (announceKitModule is null)
                 {
@@ -334,7 +336,10 @@ namespace BaseRazorClassLibrary.Shared
                 }
                 await clarityModule.InvokeVoidAsync("setClarityUser", userEmail, role, tenantName, tenantId);
                
-                await InitAnnounceKit(userEmail,tenantName,tenantId);
+                if (!string.IsNullOrEmpty(announcekitSlug))
+                {
+                    await InitAnnounceKit(userEmail,tenantName,tenantId);
+                }
             }
         }
 
@@ -349,7 +354,7 @@ namespace BaseRazorClassLibrary.Shared
             
             if (role.Equals(UserRole.CSP.Name) || role.Equals(UserRole.Reseller.Name) )
             {
-                settings = new string[] { "Users", "Providers", "UploadPriceList", "Settings", "AuditLogs", "Invoices", "RiskCenter" };
+                settings = new string[] { "Users", "Catalogue", "Connectors", "UploadPriceList", "Settings", "AuditLogs", "Invoices", "RiskCenter" };
             }
             else
             {
@@ -359,9 +364,12 @@ namespace BaseRazorClassLibrary.Shared
             isInitializing = false;
         }
 
-        public void Dispose()
+        public async ValueTask DisposeAsync()
         {
             navigationManager.LocationChanged -= OnLocationChanged;
+            if (announceKitModule is not null) await announceKitModule.DisposeAsync();
+            if (appziModule is not null) await appziModule.DisposeAsync();
+            if (clarityModule is not null) await clarityModule.DisposeAsync();
         }
 
         async Task InitAnnounceKit(string userEmail, string tenantName, string tenantId)

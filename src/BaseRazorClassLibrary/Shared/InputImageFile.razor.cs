@@ -138,7 +138,7 @@ public class InputImageFile : ComponentBase
 		var resizedImageFile = await browserFile.RequestImageFileAsync(browserFile.ContentType, this.ResizeWidth, this.ResizeHeight);
 
 		byte[] buffer = new byte[resizedImageFile.Size];
-		var stream = resizedImageFile.OpenReadStream(512000);
+		using var stream = resizedImageFile.OpenReadStream(512000);
 		int totalRead = 0;
 		while (totalRead < buffer.Length)
 		{

@@ -48,9 +48,9 @@ public class MobileCultureSelector : ComponentBase
                 __builder.OpenElement(19, "a");
                 __builder.AddAttribute(20, "class", "menu-link");
                 __builder.AddAttribute(21, "href", "");
-                __builder.AddAttribute(22, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (e) =>
+                __builder.AddAttribute(22, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, async (e) =>
                 {
-                    ChangeDefaultCulture(e, culture.Name);
+                    await ChangeDefaultCulture(e, culture.Name);
                 }));
                 Microsoft.AspNetCore.Components.Web.WebRenderTreeBuilderExtensions.AddEventPreventDefaultAttribute(__builder, 23, "onclick", true);
                 __builder.OpenElement(24, "span");
@@ -64,11 +64,11 @@ public class MobileCultureSelector : ComponentBase
         __builder.CloseElement();
         __builder.CloseElement();
     }
-    private void ChangeDefaultCulture(MouseEventArgs e, string cultureCode)
+    private async Task ChangeDefaultCulture(MouseEventArgs e, string cultureCode)
     {
         if (!CultureInfo.CurrentCulture.Name.Equals(cultureCode))
         {
-            localStorage.SetItemAsync("culture", cultureCode);
+            await localStorage.SetItemAsync("culture", cultureCode);
             navigationManager.NavigateTo(navigationManager.Uri, true);
         }
     }

@@ -60,11 +60,11 @@ namespace BaseRazorClassLibrary.Shared
             __builder.CloseElement();
         }
 
-        private void ChangeDefaultCulture(MouseEventArgs e, string cultureCode)
+        private async Task ChangeDefaultCulture(MouseEventArgs e, string cultureCode)
         {
             if (!System.Globalization.CultureInfo.CurrentCulture.Name.Equals(cultureCode))
             {
-                localStorage.SetItemAsync<string>("culture", cultureCode);
+                await localStorage.SetItemAsync<string>("culture", cultureCode);
                 navigationManager.NavigateTo(navigationManager.Uri, true);
             }
         }

@@ -40,7 +40,7 @@ namespace BaseRazorClassLibrary.Shared
                 builder.AddAttribute(10, "class", "menu-sub menu-sub-down-accordion menu-sub-dropdown px-2 py-4 w-175px");
                 builder.AddAttribute(11, "data-kt-menu", "true");
 
-                if (this.AnnounceKitWidgetSlug != null)
+                if (!string.IsNullOrEmpty(this.AnnounceKitWidgetSlug))
                 {
                     builder.OpenElement(12, "div");
                     builder.AddAttribute(13, "class", "menu-item");

@@ -26,7 +26,11 @@ public class InteractiveComponentsTests : ComponentTestContext
     public void SearchBox_searches_after_the_debounce_only_from_the_minimum_length()
     {
         var searches = new List<string>();
-        var cut = Render<SearchBox>(p => p.Add(x => x.SearchEventCallback, value => searches.Add(value)));
+        var cut = Render<SearchBox>(p => p.Add(x => x.SearchEventCallback, value =>
+        {
+            Assert.True(Renderer.Dispatcher.CheckAccess()); // the caller re-renders from here
+            searches.Add(value);
+        }));
 
         cut.Find("input").Input("ab");
         cut.Find("input").KeyUp("b");
@@ -103,9 +107,10 @@ public class InteractiveComponentsTests : ComponentTestContext
     {
         var item = new ConnectionSubscriptionViewModel { OfferName = "E3", OfferSegment = "commercial", ContractConnectionId = "K-1", ConnectionContractName = "Contract 1", SyncStatus = "outofsync" };
         var synced = new List<ConnectionSubscriptionViewModel>();
+        var release = new TaskCompletionSource();
         var cut = Render<TableRowMappingWithSync<ConnectionSubscriptionViewModel>>(p => p
             .Add(x => x.Item, item)
-            .Add(x => x.OnSyncClickEventCallback, s => { synced.Add(s); s.StartSync(); })
+            .Add(x => x.OnSyncClickEventCallback, async s => { synced.Add(s); await release.Task; s.StartSync(); })
             .Add(x => x.SearchPlaceholder, "Search")
             .Add(x => x.IsSearching, false)
             .Add(x => x.IsMapping, false));
@@ -115,9 +120,11 @@ public class InteractiveComponentsTests : ComponentTestContext
         cut.Find("a.btn[title='Sync']").Click();
         Assert.StartsWith("This will add all the subscription operations", cut.Find(".modal-body").TextContent);
         cut.Find(".modal-footer button.btn-primary").Click();
+        Assert.True(cut.Find(".modal-footer button.btn-primary").HasAttribute("disabled")); // while the sync runs
 
+        release.SetResult();
+        cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".modal")));
         Assert.Same(item, Assert.Single(synced));
-        Assert.Empty(cut.FindAll(".modal"));
         Assert.Contains("badge-light-warning", cut.Find("span.badge").ClassName);
     }
 

@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Security.Claims;
 using System.Text.RegularExpressions;
+using BaseRazorClassLibrary.Constants;
 using BaseRazorClassLibrary.Models;
 using BaseRazorClassLibrary.Options;
 using BaseRazorClassLibrary.Partials.TermsConditions;
@@ -140,6 +141,23 @@ public class ShellTests : ComponentTestContext
     }
 
     [Fact]
+    public async Task Header_starts_the_widgets_with_the_users_role_once_its_claims_are_read()
+    {
+        var api = StartApi(Seed("csp", "", $""" "/v1/PortalAdministration/AnnouncekitWidgetSlug": "contoso-news", {ActiveTerms} """));
+        var claimsToken = JSInterop.Setup<string>("sessionStorage.getItem", "user_token"); // the claims token arrives after the first render
+        var appzi = JSInterop.SetupModule("./js/appzi.js");
+        var announceKit = JSInterop.SetupModule("./js/announcekit.js");
+        SignIn();
+
+        var cut = RenderHeader();
+        claimsToken.SetResult(await api.ClientFactory.CreateClient(HttpConstants.CloudCockpitAPIAuthenticatedClient).GetStringAsync("/v1/users/claimsToken"));
+
+        Assert.True(SpinWait.SpinUntil(() => announceKit.Invocations.Any(i => i.Identifier == "initAnnounceKit"), 3000));
+        Assert.Equal("csp", appzi.VerifyInvoke("initAppzi").Arguments[1]);
+        Assert.NotEmpty(cut.FindAll(".announcekit-widget"));
+    }
+
+    [Fact]
     public void TermsConditionsModal_shows_the_apis_error_when_acceptance_fails()
     {
         StartApi(Seed("csp", "", $$""" "errors": { "POST /v1/terms-conditions/{{TermsId}}/acceptance": { "statusCode": 500, "type": "Exception", "correlationId": "corr-terms" } } """));
@@ -153,6 +171,17 @@ public class ShellTests : ComponentTestContext
         cut.WaitForAssertion(() => Assert.Contains("Error accepting the terms and conditions.", cut.Find(".swal2-icon-error .swal2-html-container").TextContent));
         Assert.Contains("corr-terms", cut.Find(".swal2-icon-error .swal2-html-container").TextContent);
         Assert.False(accepted);
+    }
+
+    [Fact]
+    public void TermsConditionsModal_shows_its_error_when_the_api_sends_an_empty_error_body()
+    {
+        StartApi(Seed("csp", "", $$""" "errors": { "POST /v1/terms-conditions/{{TermsId}}/acceptance": { "statusCode": 500, "body": "" } } """));
+        var cut = Render<TermsConditionsModal>(p => p.Add(x => x.TermsConditions, new TermsConditionsViewModel { Id = TermsId, Value = "https://terms.example/new.pdf" }));
+
+        cut.FindAll("button").Single(b => b.TextContent.Contains("Accept")).Click();
+
+        cut.WaitForAssertion(() => Assert.Equal("Error accepting the terms and conditions.", cut.Find(".swal2-icon-error .swal2-html-container").TextContent.Trim()));
     }
 
     [Fact]

@@ -46,6 +46,22 @@ public class SubscriptionComponentsTests : ComponentTestContext
         Assert.DoesNotContain(api.Requests, r => r.StartsWith("POST"));
     }
 
+    private const string UpdateErrorMessage = "Some error occurred while updating the subscription, please refresh the page or try again in a few minutes.";
+
+    [Fact]
+    public async Task Reactivate_shows_its_own_error_when_the_api_sends_no_error_body_or_the_parent_cannot_be_read()
+    {
+        StartApi($$"""{ "claims": { "role": "csp" }, "errors": { "POST {{SubscriptionPath(SubscriptionId)}}/reactivate": { "statusCode": 502, "body": "<html>Bad gateway</html>" } } }""");
+        var cut = Render<Reactivate>();
+
+        await cut.InvokeAsync(() => cut.Instance.ReactivateSubscription(new SubscriptionViewModel { Id = SubscriptionId, CustomerId = CustomerId, Name = "E3" }));
+        cut.WaitForAssertion(() => Assert.Equal(UpdateErrorMessage, cut.Find(".swal2-icon-error .swal2-html-container").TextContent));
+
+        cut.Find("button.swal2-confirm").Click();
+        await cut.InvokeAsync(() => cut.Instance.ReactivateSubscription(new SubscriptionListItem { Id = SubscriptionId, SubscriptionName = "Add-on", ParentSubscriptionId = ParentId }, CustomerId));
+        cut.WaitForAssertion(() => Assert.Equal(UpdateErrorMessage, cut.Find(".swal2-icon-error .swal2-html-container").TextContent));
+    }
+
     [Fact]
     public async Task Suspend_suspends_after_confirmation()
     {
@@ -59,6 +75,18 @@ public class SubscriptionComponentsTests : ComponentTestContext
         cut.WaitForAssertion(() => Assert.Equal("Subscription suspended successfully!", cut.Find(".swal2-html-container").TextContent));
         Assert.True(suspended);
         Assert.Contains($"POST {SubscriptionPath(SubscriptionId)}/suspend", api.Requests);
+    }
+
+    [Fact]
+    public async Task Suspend_shows_its_own_error_when_the_api_sends_an_empty_error_body()
+    {
+        StartApi($$"""{ "claims": { "role": "csp" }, "errors": { "POST {{SubscriptionPath(SubscriptionId)}}/suspend": { "statusCode": 500, "body": "" } } }""");
+        var cut = Render<Suspend>();
+        await cut.InvokeAsync(() => cut.Instance.OpenModal(new SubscriptionListItem { Id = SubscriptionId, SubscriptionName = "E3", OfferType = OfferType.License }, CustomerId));
+
+        cut.Find("button[data-kt-users-modal-action='submit']").Click();
+
+        cut.WaitForAssertion(() => Assert.Equal(UpdateErrorMessage, cut.Find(".swal2-html-container").TextContent));
     }
 
     [Fact]

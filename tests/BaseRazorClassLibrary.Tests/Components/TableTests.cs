@@ -102,5 +102,8 @@ public class TableTests : ComponentTestContext
 
         cut.WaitForAssertion(() => Assert.Equal("No records were found with your search criteria. Try another search.", cut.Find("td.dataTables_empty").TextContent));
         Assert.Equal("2", cut.Find("td.dataTables_empty").GetAttribute("colspan"));
+
+        var marked = Render<Table<string>>(p => p.Add(x => x.TableColumnHeaders, Headers).Add(x => x.IsTableEmpty, true).Add(x => x.EmptyStateMessage, "Nothing yet"));
+        Assert.Equal("Nothing yet", marked.Find("td.dataTables_empty").TextContent);
     }
 }

@@ -84,6 +84,22 @@ public class UserComponentsTests : ComponentTestContext
     }
 
     [Fact]
+    public void AddUser_shows_its_localized_error_when_the_api_sends_no_error_body()
+    {
+        var user = new UserViewModel { Id = Guid.NewGuid(), Email = "rui@contoso.com", FirstName = "Rui", LastName = "Costa", Role = UserRole.CSP, Groups = new List<GroupViewModel> { new() { Id = AdminsId } } };
+        StartApi(Seed(""", "errors": { "POST /v1/csp/users": { "statusCode": 502, "body": "<html>Bad gateway</html>" }, "PATCH /v1/users/rui@contoso.com": { "statusCode": 500, "body": "" } }"""));
+
+        var cut = OpenAddUser(null);
+        Fill(cut, "ana@contoso.com", "Ana", "Silva");
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal("Some error while adding the user.", cut.Find(".swal2-html-container").TextContent.Trim()));
+
+        cut = OpenAddUser(user);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal("Error editing the user!", cut.Find(".swal2-html-container").TextContent.Trim()));
+    }
+
+    [Fact]
     public void AddUser_keeps_an_empty_required_field_with_its_message_and_sends_nothing()
     {
         var api = StartApi(Seed());

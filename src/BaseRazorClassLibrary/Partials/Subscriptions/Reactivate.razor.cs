@@ -1,4 +1,5 @@
 using BaseRazorClassLibrary.Enumerations;
+using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Services;
 using BaseRazorClassLibrary.Shared;
 using BaseRazorClassLibrary.Shared.ResourceFiles;
@@ -101,20 +102,29 @@ public class Reactivate : ComponentWithCancellationToken
     private async Task ReactivateSubscription()
     {
         isLoading = true;
-        if (await CanReactivate())
+        try
         {
-            var response = await subscriptionsService.ReactivateSubscription(customerId, subscriptionId, ComponentCancellationToken);
+            if (await CanReactivate())
+            {
+                var response = await subscriptionsService.ReactivateSubscription(customerId, subscriptionId, ComponentCancellationToken);
 
-            if (response.IsSuccessStatusCode)
-            {
-                showSuccessMessage = true;
-                await SubscriptionReactivatedEventCallback.InvokeAsync();
+                if (response.IsSuccessStatusCode)
+                {
+                    showSuccessMessage = true;
+                    await SubscriptionReactivatedEventCallback.InvokeAsync();
+                }
+                else
+                {
+                    errorResponse = await response.Content.ReadErrorResponseAsync()
+                        ?? new ErrorResponseViewModel { LocalizedDescription = localizer["ErrorReactivateSubscriptionMessage"] };
+                    showErrorMessage = true;
+                }
             }
-            else
-            {
-                errorResponse = await response.Content.ReadFromJsonAsync<ErrorResponseViewModel>();
-                showErrorMessage = true;
-            }
+        }
+        catch (HttpRequestException)
+        {
+            errorResponse = new ErrorResponseViewModel { LocalizedDescription = localizer["ErrorReactivateSubscriptionMessage"] };
+            showErrorMessage = true;
         }
         isLoading = false;
         RefreshComponent();
@@ -125,6 +135,7 @@ public class Reactivate : ComponentWithCancellationToken
         subscriptionId = subscription.Id;
         customerId = subscription.CustomerId;
         subscriptionName = subscription.Name;
+        parentSubscriptionId = null;
         await ReactivateSubscription();
     }
 

@@ -1,4 +1,5 @@
 using BaseRazorClassLibrary.Enums;
+using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Services;
 using BaseRazorClassLibrary.Shared;
 using BaseRazorClassLibrary.Shared.ResourceFiles;
@@ -197,7 +198,7 @@ public class TermsConditionsModal : ComponentWithCancellationToken
             else
             {
                 showErrorMessage = true;
-                errorResponse = await response.Content.ReadFromJsonAsync<ErrorResponseViewModel>();
+                errorResponse = await response.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
                 errorResponse.LocalizedDescription = localizer["ErrorAcceptingTerms"];
             }
         }

@@ -5,6 +5,7 @@ using global::Microsoft.AspNetCore.Components.Forms;
 using global::Microsoft.Extensions.Localization;
 using BaseRazorClassLibrary.Enums;
 using BaseRazorClassLibrary.Enumerations;
+using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Services;
 using BaseRazorClassLibrary.Shared;
 using BaseRazorClassLibrary.Shared.ResourceFiles;
@@ -85,6 +86,7 @@ public partial class AddUser : ComponentWithCancellationToken
         if (!permissions.Contains("User.Create"))
         {
             navigationManager.NavigateTo("/Forbidden", replace: false);
+            return;
         }
 
         User = new UserViewModel();
@@ -151,7 +153,7 @@ public partial class AddUser : ComponentWithCancellationToken
             else
             {
                 showErrorMessage = true;
-                var errorResponseResult = await response.Content.ReadFromJsonAsync<ErrorResponseViewModel>();
+                var errorResponseResult = await response.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
                 errorResponse = errorResponseResult;
                 errorResponse.LocalizedDescription = localizer["ErrorEditingUser"];
             }
@@ -180,7 +182,7 @@ public partial class AddUser : ComponentWithCancellationToken
             else
             {
                 showErrorMessage = true;
-                var errorResponseResult = await response.Content.ReadFromJsonAsync<ErrorResponseViewModel>();
+                var errorResponseResult = await response.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
                 errorResponse = errorResponseResult;
                 errorResponse.LocalizedDescription = localizer[errorMessageLocalizerKey];
             }

@@ -155,7 +155,7 @@ namespace BaseRazorClassLibrary.Shared
             __builder.AddMarkupContent(25, "\r\n        ");
             __builder.OpenElement(26, "tbody");
             __builder.AddAttribute(27, "class", string.IsNullOrEmpty(TableBodyCssClasses) ? "fw-bold text-gray-600" : TableBodyCssClasses);
-            if ((Items != null && Items.TotalCount > 0) || IsTableEmpty)
+            if (Items != null && Items.TotalCount > 0 && !IsTableEmpty)
             {
                 foreach (var item in Items.Items)
                 {

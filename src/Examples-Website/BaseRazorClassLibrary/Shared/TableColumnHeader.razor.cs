@@ -18,18 +18,18 @@ namespace BaseRazorClassLibrary.Shared
         [Parameter]
         public EventCallback<string> OnClickEventCallback { get; set; }
 
-        public void InvokeCallback()
+        public async Task InvokeCallback()
         {
             if (OnClickEventCallback.HasDelegate)
             {
-                OnClickEventCallback.InvokeAsync(ColumnPropertyName);
+                await OnClickEventCallback.InvokeAsync(ColumnPropertyName);
             }
         }
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {
             __builder.OpenElement(0, "th");
             __builder.AddAttribute(1, "class", CssClasses);
-            __builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new Action(InvokeCallback)));
+            __builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new Func<Task>(InvokeCallback)));
             if (HasTooltip)
             {
                 __builder.OpenElement(3, "div");

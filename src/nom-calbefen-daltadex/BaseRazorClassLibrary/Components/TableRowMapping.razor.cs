@@ -238,11 +238,12 @@ namespace BaseRazorClassLibrary.Shared
 
         private async Task SyncAsync()
         {
+            isSyncing = true;
             await OnSyncClickEventCallback.InvokeAsync(Item);
+            isSyncing = false;
 
             if (Item.IsSyncing)
             {
-                isSyncing = false;
                 await CloseSyncModal();
             }
         }

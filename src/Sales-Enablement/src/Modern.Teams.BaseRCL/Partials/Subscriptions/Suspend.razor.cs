@@ -3,6 +3,7 @@ using System.Net.Http.Json;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 
+using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Services;
 using BaseRazorClassLibrary.Shared;
 using BaseRazorClassLibrary.Shared.ResourceFiles;
@@ -52,7 +53,8 @@ namespace BaseRazorClassLibrary.Partials.Subscriptions
             }
             else
             {
-                errorResponse = await responseMessage.Content.ReadFromJsonAsync<ErrorResponseViewModel>();
+                errorResponse = await responseMessage.Content.ReadErrorResponseAsync()
+                    ?? new ErrorResponseViewModel { LocalizedDescription = localizer["ErrorSuspendSubscriptionMessage"] };
                 if (errorResponse.Type == "ValidationException")
                 {
                     errorResponse.LocalizedDescription = 

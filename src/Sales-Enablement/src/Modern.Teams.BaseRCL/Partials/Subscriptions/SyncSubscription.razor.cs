@@ -3,6 +3,7 @@ using System.Net.Http.Json;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 
+using BaseRazorClassLibrary.Helpers;
 using BaseRazorClassLibrary.Services;
 using BaseRazorClassLibrary.Shared;
 using BaseRazorClassLibrary.Shared.ResourceFiles;
@@ -57,7 +58,7 @@ namespace BaseRazorClassLibrary.Partials.Subscriptions
             }
             else
             {
-                errorResponse = await responseMessage.Content.ReadFromJsonAsync<ErrorResponseViewModel>();
+                errorResponse = await responseMessage.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
                 errorResponse.LocalizedDescription = localizer["ErrorRequestingSyncSubscriptionInfo"];
                 showErrorMessage = true;
             }
