@@ -36,16 +36,16 @@ namespace BaseRazorClassLibrary.Enumerations
 
         public static TermDuration FromName(string name)
         {
-            var TermDuration = List()
+            var termDuration = List()
                 .SingleOrDefault(s => String.Equals(s.Name, name, StringComparison.CurrentCultureIgnoreCase));
 
-            if (TermDuration == null)
+            if (termDuration == null)
             {
                 var possibleValues = String.Join(",", List().Select(s => s.Name));
                 throw new ArgumentException($"Possible values for Term: {possibleValues}");
             }
 
-            return TermDuration;
+            return termDuration;
         }
 
         private class NoTermDuration : TermDuration

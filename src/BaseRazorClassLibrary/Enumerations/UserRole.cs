@@ -23,16 +23,16 @@ namespace BaseRazorClassLibrary.Enumerations
 
         public static UserRole FromName(string name)
         {
-            var UserRole = List()
+            var userRole = List()
                 .SingleOrDefault(s => String.Equals(s.Name, name, StringComparison.CurrentCultureIgnoreCase));
 
-            if (UserRole == null)
+            if (userRole == null)
             {
                 var possibleValues = String.Join(",", List().Select(s => s.Name));
                 throw new ArgumentException($"Possible values for UserRole: {possibleValues}");
             }
 
-            return UserRole;
+            return userRole;
         }
     }
 }

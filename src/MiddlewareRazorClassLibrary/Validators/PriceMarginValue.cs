@@ -24,10 +24,10 @@ namespace BaseRazorClassLibrary.Validators
 
             var instance = validationContext.ObjectInstance;
 
-            decimal doubleValue;
+            decimal decimalValue;
             try
             {
-                doubleValue = Convert.ToDecimal(value);
+                decimalValue = Convert.ToDecimal(value);
             }
             catch (Exception ex) when (ex is FormatException or InvalidCastException or OverflowException)
             {
@@ -40,21 +40,21 @@ namespace BaseRazorClassLibrary.Validators
             }
 
             var priceMargin = (PriceMargin)instance;
-            if (priceMargin.MarginRule.Equals(MarginRule.Margin) && doubleValue > 99)
+            if (priceMargin.MarginRule.Equals(MarginRule.Margin) && decimalValue > 99)
             {
                 return new ValidationResult(ErrorMessageString.Replace("{marginValue}",
                     "99").Replace("{marginRule}",
                     priceMargin.MarginRule.Name));
             }
 
-            if (priceMargin.MarginRule.Equals(MarginRule.ErpMinusDiscount) && doubleValue > 100)
+            if (priceMargin.MarginRule.Equals(MarginRule.ErpMinusDiscount) && decimalValue > 100)
             {
                 return new ValidationResult(ErrorMessageString.Replace("{marginValue}",
                     "100").Replace("{marginRule}",
                     priceMargin.MarginRule.Name));
             }
 
-            if (priceMargin.MarginRule.Equals(MarginRule.SplitMargin) && doubleValue > 100)
+            if (priceMargin.MarginRule.Equals(MarginRule.SplitMargin) && decimalValue > 100)
             {
                 return new ValidationResult(ErrorMessageString.Replace("{marginValue}",
                     "100").Replace("{marginRule}",
