@@ -46,61 +46,61 @@ public class InputImageFile : ComponentBase
 	private bool fileChanged = false;
 	private bool removedImage = false;
 
-	protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+	protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 	{
 		string allowedFileTypesText = string.Join(", ", AllowedFileTypes.ToArray());
 
-		__builder.OpenElement(0, "div");
-		__builder.AddAttribute(1, "class", "image-input image-input-outline position-relative");
-		__builder.AddAttribute(2, "data-kt-image-input", "true");
-		__builder.OpenElement(3, "img");
-		__builder.AddAttribute(4, "style", $"object-fit: {BackgroundFit};\n        max-width: min(100%, {Width}px);\n        max-height: min(100%, {Height}px);\n        aspect-ratio: {Width}/{Height};\n        width: {Width}px;\n        height: {Height}px;");
-		__builder.AddAttribute(5, "class", "image-input-wrapper p-3");
-		__builder.AddAttribute(6, "src", fileChanged
+		builder.OpenElement(0, "div");
+		builder.AddAttribute(1, "class", "image-input image-input-outline position-relative");
+		builder.AddAttribute(2, "data-kt-image-input", "true");
+		builder.OpenElement(3, "img");
+		builder.AddAttribute(4, "style", $"object-fit: {BackgroundFit};\n        max-width: min(100%, {Width}px);\n        max-height: min(100%, {Height}px);\n        aspect-ratio: {Width}/{Height};\n        width: {Width}px;\n        height: {Height}px;");
+		builder.AddAttribute(5, "class", "image-input-wrapper p-3");
+		builder.AddAttribute(6, "src", fileChanged
 			? File!.Base64Uri
 			: InitialImageUrl is not null && !removedImage ? InitialImageUrl : DefaultFileSource);
-		__builder.AddAttribute(7, "loading", "lazy");
-		__builder.CloseElement();
-		__builder.AddMarkupContent(8, "\n\n    \n    ");
-		__builder.OpenElement(9, "label");
-		__builder.AddAttribute(10, "class", "btn btn-icon btn-circle btn-active-color-primary bg-body shadow w-25px h-25px position-absolute top-0 end-0");
-		__builder.AddAttribute(11, "style", "flex-shrink: 0;");
-		__builder.AddAttribute(12, "data-kt-image-input-action", "change");
-		__builder.AddAttribute(13, "data-bs-toggle", "tooltip");
-		__builder.AddAttribute(14, "title", generalLocalizer["ChangeImage"].Value);
-		__builder.AddMarkupContent(15, "<i class=\"bi bi-pencil-fill fs-7\"></i>\n        ");
-		__builder.OpenComponent<InputFile>(16);
-		__builder.AddComponentParameter(17, "OnChange", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(EventCallback.Factory.Create<InputFileChangeEventArgs>(this, (args) => ChangeImage(args))));
-		__builder.AddComponentParameter(18, "name", "favicon");
-		__builder.AddComponentParameter(19, "accept", allowedFileTypesText);
-		__builder.CloseComponent();
-		__builder.AddMarkupContent(20, "\n        <input type=\"hidden\" name=\"favicon_remove\">");
-		__builder.CloseElement();
-		__builder.AddMarkupContent(21, "\n\n    \n    ");
-		__builder.OpenElement(22, "span");
-		__builder.AddAttribute(23, "class", "btn btn-icon btn-circle btn-active-color-primary bg-body shadow w-25px h-25px position-absolute bottom-0 end-0");
-		__builder.AddAttribute(24, "data-kt-image-input-action", "cancel");
-		__builder.AddAttribute(25, "data-bs-toggle", "tooltip");
-		__builder.AddAttribute(26, "title", generalLocalizer["Cancel"].Value);
-		__builder.AddMarkupContent(27, "<i class=\"bi bi-x fs-2\"></i>");
-		__builder.CloseElement();
-		__builder.AddMarkupContent(28, "\n    ");
-		__builder.OpenElement(29, "span");
-		__builder.AddAttribute(30, "class", "btn btn-icon btn-circle btn-active-color-primary bg-body shadow w-25px h-25px position-absolute bottom-0 end-0 " + (fileChanged && AllowImageRemoval ? string.Empty : "d-none"));
-		__builder.AddAttribute(31, "data-kt-image-input-action", "remove");
-		__builder.AddAttribute(32, "data-bs-toggle", "tooltip");
-		__builder.AddAttribute(33, "title", generalLocalizer["RemoveImage"].Value);
-		__builder.AddAttribute(34, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => RemoveImage()));
-		__builder.AddMarkupContent(35, "<i class=\"bi bi-x fs-2\"></i>");
-		__builder.CloseElement();
-		__builder.CloseElement();
-		__builder.AddMarkupContent(36, "\n");
-		__builder.OpenElement(37, "div");
-		__builder.AddAttribute(38, "class", "form-text");
-		__builder.AddContent(39, generalLocalizer["AllowedFileTypesText"].Value);
-		__builder.AddContent(40, ": ");
-		__builder.AddContent(41, allowedFileTypesText);
-		__builder.CloseElement();
+		builder.AddAttribute(7, "loading", "lazy");
+		builder.CloseElement();
+		builder.AddMarkupContent(8, "\n\n    \n    ");
+		builder.OpenElement(9, "label");
+		builder.AddAttribute(10, "class", "btn btn-icon btn-circle btn-active-color-primary bg-body shadow w-25px h-25px position-absolute top-0 end-0");
+		builder.AddAttribute(11, "style", "flex-shrink: 0;");
+		builder.AddAttribute(12, "data-kt-image-input-action", "change");
+		builder.AddAttribute(13, "data-bs-toggle", "tooltip");
+		builder.AddAttribute(14, "title", generalLocalizer["ChangeImage"].Value);
+		builder.AddMarkupContent(15, "<i class=\"bi bi-pencil-fill fs-7\"></i>\n        ");
+		builder.OpenComponent<InputFile>(16);
+		builder.AddComponentParameter(17, "OnChange", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, (args) => ChangeImage(args)));
+		builder.AddComponentParameter(18, "name", "favicon");
+		builder.AddComponentParameter(19, "accept", allowedFileTypesText);
+		builder.CloseComponent();
+		builder.AddMarkupContent(20, "\n        <input type=\"hidden\" name=\"favicon_remove\">");
+		builder.CloseElement();
+		builder.AddMarkupContent(21, "\n\n    \n    ");
+		builder.OpenElement(22, "span");
+		builder.AddAttribute(23, "class", "btn btn-icon btn-circle btn-active-color-primary bg-body shadow w-25px h-25px position-absolute bottom-0 end-0");
+		builder.AddAttribute(24, "data-kt-image-input-action", "cancel");
+		builder.AddAttribute(25, "data-bs-toggle", "tooltip");
+		builder.AddAttribute(26, "title", generalLocalizer["Cancel"].Value);
+		builder.AddMarkupContent(27, "<i class=\"bi bi-x fs-2\"></i>");
+		builder.CloseElement();
+		builder.AddMarkupContent(28, "\n    ");
+		builder.OpenElement(29, "span");
+		builder.AddAttribute(30, "class", "btn btn-icon btn-circle btn-active-color-primary bg-body shadow w-25px h-25px position-absolute bottom-0 end-0 " + (fileChanged && AllowImageRemoval ? string.Empty : "d-none"));
+		builder.AddAttribute(31, "data-kt-image-input-action", "remove");
+		builder.AddAttribute(32, "data-bs-toggle", "tooltip");
+		builder.AddAttribute(33, "title", generalLocalizer["RemoveImage"].Value);
+		builder.AddAttribute(34, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => RemoveImage()));
+		builder.AddMarkupContent(35, "<i class=\"bi bi-x fs-2\"></i>");
+		builder.CloseElement();
+		builder.CloseElement();
+		builder.AddMarkupContent(36, "\n");
+		builder.OpenElement(37, "div");
+		builder.AddAttribute(38, "class", "form-text");
+		builder.AddContent(39, generalLocalizer["AllowedFileTypesText"].Value);
+		builder.AddContent(40, ": ");
+		builder.AddContent(41, allowedFileTypesText);
+		builder.CloseElement();
 	}
 
 	protected override async Task OnInitializedAsync()

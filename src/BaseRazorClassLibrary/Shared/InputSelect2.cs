@@ -22,19 +22,19 @@ public class InputSelect2 : ComponentBase
     [Parameter]
     public string? AdditionalCssClasses { get; set; }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "id", "kt_select2_component");
-        __builder.AddAttribute(2, "data-assembly", Assembly);
-        __builder.AddAttribute(3, "data-update-function-name", UpdateFunctionName);
-        __builder.AddAttribute(4, "data-initial-value", InitialValue);
-        __builder.OpenElement(5, "select");
-        __builder.AddAttribute(6, "class", "form-select " + (!string.IsNullOrWhiteSpace(AdditionalCssClasses) ? AdditionalCssClasses : string.Empty));
-        __builder.AddAttribute(7, "data-control", "select2");
-        __builder.AddAttribute(8, "disabled", Disabled);
-        __builder.AddContent(9, ChildContent);
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "id", "kt_select2_component");
+        builder.AddAttribute(2, "data-assembly", Assembly);
+        builder.AddAttribute(3, "data-update-function-name", UpdateFunctionName);
+        builder.AddAttribute(4, "data-initial-value", InitialValue);
+        builder.OpenElement(5, "select");
+        builder.AddAttribute(6, "class", "form-select " + (!string.IsNullOrWhiteSpace(AdditionalCssClasses) ? AdditionalCssClasses : string.Empty));
+        builder.AddAttribute(7, "data-control", "select2");
+        builder.AddAttribute(8, "disabled", Disabled);
+        builder.AddContent(9, ChildContent);
+        builder.CloseElement();
+        builder.CloseElement();
     }
 }

@@ -40,26 +40,26 @@ public class InputSelect2Multiple : ComponentBase
         }
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.AddMarkupContent(0, "\uFEFF");
-        __builder.OpenElement(1, "div");
-        __builder.AddAttribute(2, "class", "w-100");
-        __builder.AddAttribute(3, "id", "kt_select2_component_multiple");
-        __builder.AddAttribute(4, "data-assembly", Assembly);
-        __builder.AddAttribute(5, "data-select-function-name", SelectFunctionName);
-        __builder.AddAttribute(6, "data-unselect-function-name", UnselectFunctionName);
-        __builder.AddAttribute(7, "data-initial-values", string.Join(",", InitialValues));
-        __builder.AddAttribute(8, "data-id", Id);
-        __builder.AddAttribute(9, "data-placeholder", Placeholder);
-        __builder.AddAttribute(10, "style", "min-width:200px");
-        __builder.OpenElement(11, "select");
-        __builder.AddAttribute(12, "id", Id);
-        __builder.AddAttribute(13, "class", GetInputCss());
-        __builder.AddAttribute(14, "data-control", "select2");
-        __builder.AddAttribute(15, "multiple", "multiple");
-        __builder.AddContent(16, ChildContent);
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddMarkupContent(0, "\uFEFF");
+        builder.OpenElement(1, "div");
+        builder.AddAttribute(2, "class", "w-100");
+        builder.AddAttribute(3, "id", "kt_select2_component_multiple");
+        builder.AddAttribute(4, "data-assembly", Assembly);
+        builder.AddAttribute(5, "data-select-function-name", SelectFunctionName);
+        builder.AddAttribute(6, "data-unselect-function-name", UnselectFunctionName);
+        builder.AddAttribute(7, "data-initial-values", string.Join(",", InitialValues));
+        builder.AddAttribute(8, "data-id", Id);
+        builder.AddAttribute(9, "data-placeholder", Placeholder);
+        builder.AddAttribute(10, "style", "min-width:200px");
+        builder.OpenElement(11, "select");
+        builder.AddAttribute(12, "id", Id);
+        builder.AddAttribute(13, "class", GetInputCss());
+        builder.AddAttribute(14, "data-control", "select2");
+        builder.AddAttribute(15, "multiple", "multiple");
+        builder.AddContent(16, ChildContent);
+        builder.CloseElement();
+        builder.CloseElement();
     }
 }

@@ -12,26 +12,26 @@ public class InputToggle : ComponentBase
 	public string? Label { get; set; }
 	private string Id = Guid.NewGuid().ToString();
 
-	protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+	protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 	{
-		__builder.OpenElement(0, "div");
-		__builder.AddAttribute(1, "class", "form-check form-switch form-check-custom form-check-solid d-inline-block");
-		__builder.OpenElement(2, "input");
-		__builder.AddAttribute(3, "id", Id);
-		__builder.AddAttribute(4, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, (e) =>
+		builder.OpenElement(0, "div");
+		builder.AddAttribute(1, "class", "form-check form-switch form-check-custom form-check-solid d-inline-block");
+		builder.OpenElement(2, "input");
+		builder.AddAttribute(3, "id", Id);
+		builder.AddAttribute(4, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.ChangeEventArgs>(this, (e) =>
 		{
 			return OnChange.InvokeAsync(e);
 		}));
-		__builder.AddAttribute(5, "class", "form-check-input h-20px w-30px");
-		__builder.AddAttribute(6, "type", "checkbox");
-		__builder.AddAttribute(7, "checked", Checked);
-		__builder.CloseElement();
-		__builder.AddMarkupContent(8, "\n    ");
-		__builder.OpenElement(9, "label");
-		__builder.AddAttribute(10, "class", "form-check-label");
-		__builder.AddAttribute(11, "for", Id);
-		__builder.AddContent(12, Label);
-		__builder.CloseElement();
-		__builder.CloseElement();
+		builder.AddAttribute(5, "class", "form-check-input h-20px w-30px");
+		builder.AddAttribute(6, "type", "checkbox");
+		builder.AddAttribute(7, "checked", Checked);
+		builder.CloseElement();
+		builder.AddMarkupContent(8, "\n    ");
+		builder.OpenElement(9, "label");
+		builder.AddAttribute(10, "class", "form-check-label");
+		builder.AddAttribute(11, "for", Id);
+		builder.AddContent(12, Label);
+		builder.CloseElement();
+		builder.CloseElement();
 	}
 }

@@ -4,8 +4,8 @@ namespace BaseRazorClassLibrary.Shared;
 
 public class LoadingSpinner : ComponentBase
 {
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.AddMarkupContent(0, "<div class=\"spinner-border text-primary min-h-75px min-w-75px\"></div>");
+        builder.AddMarkupContent(0, "<div class=\"spinner-border text-primary min-h-75px min-w-75px\"></div>");
     }
 }

@@ -6,13 +6,13 @@ namespace BaseRazorClassLibrary.Shared
     {
         [Parameter] public string Message { get; set; }
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "i");
-            __builder.AddAttribute(1, "role", "button");
-            __builder.AddAttribute(2, "class", "fas fa-exclamation-circle tooltip-icon fs-7 ms-1 kt_tooltip");
-            __builder.AddAttribute(3, "title", this.Message);
-            __builder.CloseElement();
+            builder.OpenElement(0, "i");
+            builder.AddAttribute(1, "role", "button");
+            builder.AddAttribute(2, "class", "fas fa-exclamation-circle tooltip-icon fs-7 ms-1 kt_tooltip");
+            builder.AddAttribute(3, "title", this.Message);
+            builder.CloseElement();
         }
     }
 }

@@ -16,37 +16,36 @@ namespace BaseRazorClassLibrary.Shared
 
         [Inject] private IStringLocalizer<Resources> localizer { get; set; } = null!;
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "button");
-            __builder.AddAttribute(1, "type", "button");
-            __builder.AddAttribute(2, "disabled", ButtonDisabled);
-            __builder.AddAttribute(3, "class", ButtonCss);
-            __builder.AddAttribute(4, "onclick",
-                Microsoft.AspNetCore.Components.EventCallback.Factory.Create<
-                    Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this,
-                    (Action)(() => confirmationModalComponent.OpenDialog())));
-            __builder.AddContent(5, ChildContent);
-            __builder.CloseElement();
-            __builder.AddMarkupContent(6, "\n\n");
-            __builder.OpenComponent<ConfirmationModal>(7);
-            __builder.AddComponentParameter(8, "IconType", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<IconType>(IconType));
-            __builder.AddComponentParameter(9, "ConfirmationYesMessage", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(localizer["Yes"]));
-            __builder.AddComponentParameter(10, "ConfirmationNoMessage", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(localizer["No"]));
-            __builder.AddComponentParameter(11, "ConfirmationYesAction", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback>(global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ConfirmationYesAction)));
-            __builder.AddAttribute(12, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+            builder.OpenElement(0, "button");
+            builder.AddAttribute(1, "type", "button");
+            builder.AddAttribute(2, "disabled", ButtonDisabled);
+            builder.AddAttribute(3, "class", ButtonCss);
+            builder.AddAttribute(4, "onclick",
+                EventCallback.Factory.Create<MouseEventArgs>(this,
+                    () => confirmationModalComponent.OpenDialog()));
+            builder.AddContent(5, ChildContent);
+            builder.CloseElement();
+            builder.AddMarkupContent(6, "\n\n");
+            builder.OpenComponent<ConfirmationModal>(7);
+            builder.AddComponentParameter(8, "IconType", IconType);
+            builder.AddComponentParameter(9, "ConfirmationYesMessage", localizer["Yes"].Value);
+            builder.AddComponentParameter(10, "ConfirmationNoMessage", localizer["No"].Value);
+            builder.AddComponentParameter(11, "ConfirmationYesAction", EventCallback.Factory.Create(this, ConfirmationYesAction));
+            builder.AddAttribute(12, "ChildContent", (RenderFragment)(childBuilder =>
             {
-                __builder2.AddContent(13, (global::Microsoft.AspNetCore.Components.MarkupString)ConfirmationMessage);
+                childBuilder.AddContent(13, (MarkupString)ConfirmationMessage);
             }
             ));
-            __builder.AddComponentReferenceCapture(14, (__value) =>
+            builder.AddComponentReferenceCapture(14, componentReference =>
             {
-                confirmationModalComponent = (BaseRazorClassLibrary.Shared.ConfirmationModal)__value;
+                confirmationModalComponent = (ConfirmationModal)componentReference;
             }
             );
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
-        [global::Microsoft.AspNetCore.Components.ParameterAttribute] public RenderFragment? ChildContent { get; set; }
+        [Parameter] public RenderFragment? ChildContent { get; set; }
 
         [Parameter] public string ButtonCss { get; set; } = null!;
 

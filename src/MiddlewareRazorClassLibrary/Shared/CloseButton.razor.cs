@@ -8,9 +8,9 @@ namespace BaseRazorClassLibrary.Shared
 {
     public class CloseButton : ComponentBase
     {
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.AddMarkupContent(0, "<i class=\"ki-duotone ki-cross fs-2hx\"><i class=\"path1\"></i>\n    <i class=\"path2\"></i></i>");
+            builder.AddMarkupContent(0, "<i class=\"ki-duotone ki-cross fs-2hx\"><i class=\"path1\"></i>\n    <i class=\"path2\"></i></i>");
         }
     }
 }

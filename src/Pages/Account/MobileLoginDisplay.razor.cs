@@ -23,52 +23,52 @@ namespace BaseRazorClassLibrary.Shared
 		[Parameter]
 		public string? AnnounceKitWidgetSlug { get; set; }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<AuthorizeView>(0);
-            __builder.AddAttribute(1, "Authorized", (RenderFragment<AuthenticationState>)(context => builder =>
+            builder.OpenComponent<AuthorizeView>(0);
+            builder.AddAttribute(1, "Authorized", (RenderFragment<AuthenticationState>)(context => childBuilder =>
             {
-                builder.OpenElement(2, "div");
-                builder.AddAttribute(3, "class", "btn btn-icon btn-active-light-primary w-30px h-30px w-md-40px h-md-40px");
-                builder.AddAttribute(4, "data-kt-menu-trigger", "click");
-                builder.AddAttribute(5, "data-kt-menu-attach", "parent");
-                builder.AddAttribute(6, "data-kt-menu-placement", "bottom-end");
-                builder.AddAttribute(7, "data-kt-menu-flip", "bottom");
-                builder.AddMarkupContent(8, "<i class=\"ki-duotone ki-user fs-2 fs-md-1\"><span class=\"path1\"></span><span class=\"path2\"></span></i>\n            ");
+                childBuilder.OpenElement(2, "div");
+                childBuilder.AddAttribute(3, "class", "btn btn-icon btn-active-light-primary w-30px h-30px w-md-40px h-md-40px");
+                childBuilder.AddAttribute(4, "data-kt-menu-trigger", "click");
+                childBuilder.AddAttribute(5, "data-kt-menu-attach", "parent");
+                childBuilder.AddAttribute(6, "data-kt-menu-placement", "bottom-end");
+                childBuilder.AddAttribute(7, "data-kt-menu-flip", "bottom");
+                childBuilder.AddMarkupContent(8, "<i class=\"ki-duotone ki-user fs-2 fs-md-1\"><span class=\"path1\"></span><span class=\"path2\"></span></i>\n            ");
 
-                builder.OpenElement(9, "div");
-                builder.AddAttribute(10, "class", "menu-sub menu-sub-down-accordion menu-sub-dropdown px-2 py-4 w-175px");
-                builder.AddAttribute(11, "data-kt-menu", "true");
+                childBuilder.OpenElement(9, "div");
+                childBuilder.AddAttribute(10, "class", "menu-sub menu-sub-down-accordion menu-sub-dropdown px-2 py-4 w-175px");
+                childBuilder.AddAttribute(11, "data-kt-menu", "true");
 
                 if (!string.IsNullOrEmpty(this.AnnounceKitWidgetSlug))
                 {
-                    builder.OpenElement(12, "div");
-                    builder.AddAttribute(13, "class", "menu-item");
-                    builder.OpenElement(14, "div");
-                    builder.AddAttribute(15, "class", "announcekit-widget menu-link");
-                    builder.AddAttribute(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, this.OpenAnnounceKitWidget));
-                    builder.AddEventPreventDefaultAttribute(17, "onclick", true);
-                    builder.AddAttribute(18, "tabindex", "0");
-                    builder.AddContent(19, this.localizer["WhatsNew"].Value);
-                    builder.CloseElement();
-                    builder.CloseElement();
+                    childBuilder.OpenElement(12, "div");
+                    childBuilder.AddAttribute(13, "class", "menu-item");
+                    childBuilder.OpenElement(14, "div");
+                    childBuilder.AddAttribute(15, "class", "announcekit-widget menu-link");
+                    childBuilder.AddAttribute(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, this.OpenAnnounceKitWidget));
+                    childBuilder.AddEventPreventDefaultAttribute(17, "onclick", true);
+                    childBuilder.AddAttribute(18, "tabindex", "0");
+                    childBuilder.AddContent(19, this.localizer["WhatsNew"].Value);
+                    childBuilder.CloseElement();
+                    childBuilder.CloseElement();
                 }
 
-                builder.OpenElement(20, "div");
-                builder.AddAttribute(21, "class", "menu-item");
-                builder.OpenElement(22, "a");
-                builder.AddAttribute(23, "class", "menu-link");
-                builder.AddAttribute(24, "href", "");
-                builder.AddAttribute(25, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, this.BeginSignOut));
-                builder.AddEventPreventDefaultAttribute(26, "onclick", true);
-                builder.AddContent(27, Resources.SignOut);
-                builder.CloseElement();
-                builder.CloseElement();
+                childBuilder.OpenElement(20, "div");
+                childBuilder.AddAttribute(21, "class", "menu-item");
+                childBuilder.OpenElement(22, "a");
+                childBuilder.AddAttribute(23, "class", "menu-link");
+                childBuilder.AddAttribute(24, "href", "");
+                childBuilder.AddAttribute(25, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, this.BeginSignOut));
+                childBuilder.AddEventPreventDefaultAttribute(26, "onclick", true);
+                childBuilder.AddContent(27, Resources.SignOut);
+                childBuilder.CloseElement();
+                childBuilder.CloseElement();
 
-                builder.CloseElement();
-                builder.CloseElement();
+                childBuilder.CloseElement();
+                childBuilder.CloseElement();
             }));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
 
 		private async Task BeginSignOut()

@@ -28,63 +28,63 @@ namespace BaseRazorClassLibrary.Shared
             { NoticeType.Success, "success" }
         };
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             var cssClass = GetCssClassByNoticeType(this.Type);
 
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "notice d-flex bg-light-" + cssClass + " rounded border border-1 border-" + cssClass + " border-dashed p-3 align-items-center w-100 " + this.AdditionalClasses);
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "notice d-flex bg-light-" + cssClass + " rounded border border-1 border-" + cssClass + " border-dashed p-3 align-items-center w-100 " + this.AdditionalClasses);
 
-            __builder.OpenElement(2, "span");
-            __builder.AddAttribute(3, "class", "svg-icon svg-icon-" + cssClass + " svg-icon-2hx me-4");
+            builder.OpenElement(2, "span");
+            builder.AddAttribute(3, "class", "svg-icon svg-icon-" + cssClass + " svg-icon-2hx me-4");
             if (this.Type == NoticeType.Info)
             {
-                __builder.OpenElement(4, "i");
-                __builder.AddAttribute(5, "class", "ki-duotone ki-information-2 fs-2hx text-" + cssClass);
-                __builder.AddMarkupContent(6, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>\r\n                <i class=\"path3\"></i>");
-                __builder.CloseElement();
+                builder.OpenElement(4, "i");
+                builder.AddAttribute(5, "class", "ki-duotone ki-information-2 fs-2hx text-" + cssClass);
+                builder.AddMarkupContent(6, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>\r\n                <i class=\"path3\"></i>");
+                builder.CloseElement();
             }
             else if (this.Type == NoticeType.Warning)
             {
-                __builder.OpenElement(7, "i");
-                __builder.AddAttribute(8, "class", "ki-duotone ki-information-5 fs-2hx text-" + cssClass);
-                __builder.AddMarkupContent(9, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>\r\n                <i class=\"path3\"></i>");
-                __builder.CloseElement();
+                builder.OpenElement(7, "i");
+                builder.AddAttribute(8, "class", "ki-duotone ki-information-5 fs-2hx text-" + cssClass);
+                builder.AddMarkupContent(9, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>\r\n                <i class=\"path3\"></i>");
+                builder.CloseElement();
             }
             else if (this.Type == NoticeType.Danger)
             {
-                __builder.OpenElement(10, "i");
-                __builder.AddAttribute(11, "class", "ki-duotone ki-information-5 fs-2hx text-" + cssClass);
-                __builder.AddMarkupContent(12, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>\r\n                <i class=\"path3\"></i>");
-                __builder.CloseElement();
+                builder.OpenElement(10, "i");
+                builder.AddAttribute(11, "class", "ki-duotone ki-information-5 fs-2hx text-" + cssClass);
+                builder.AddMarkupContent(12, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>\r\n                <i class=\"path3\"></i>");
+                builder.CloseElement();
             }
             else
             {
-                __builder.OpenElement(13, "i");
-                __builder.AddAttribute(14, "class", "ki-duotone ki-check-circle fs-2hx text-" + cssClass);
-                __builder.AddMarkupContent(15, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>");
-                __builder.CloseElement();
+                builder.OpenElement(13, "i");
+                builder.AddAttribute(14, "class", "ki-duotone ki-check-circle fs-2hx text-" + cssClass);
+                builder.AddMarkupContent(15, "<i class=\"path1\"></i>\r\n                <i class=\"path2\"></i>");
+                builder.CloseElement();
             }
-            __builder.CloseElement();
+            builder.CloseElement();
 
-            __builder.AddMarkupContent(16, "\r\n    ");
+            builder.AddMarkupContent(16, "\r\n    ");
 
-            __builder.OpenElement(17, "div");
-            __builder.AddAttribute(18, "class", "d-flex flex-column flex-grow-1");
+            builder.OpenElement(17, "div");
+            builder.AddAttribute(18, "class", "d-flex flex-column flex-grow-1");
             if (this.Title != null)
             {
-                __builder.OpenElement(19, "h4");
-                __builder.AddAttribute(20, "class", "text-gray-900 fw-bold ");
-                __builder.AddContent(21, this.Title);
-                __builder.CloseElement();
+                builder.OpenElement(19, "h4");
+                builder.AddAttribute(20, "class", "text-gray-900 fw-bold ");
+                builder.AddContent(21, this.Title);
+                builder.CloseElement();
             }
-            __builder.OpenElement(22, "div");
-            __builder.AddAttribute(23, "class", "fs-6 text-gray-700 fw-semibold");
-            __builder.AddContent(24, this.ChildContent);
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.OpenElement(22, "div");
+            builder.AddAttribute(23, "class", "fs-6 text-gray-700 fw-semibold");
+            builder.AddContent(24, this.ChildContent);
+            builder.CloseElement();
+            builder.CloseElement();
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
         private string GetCssClassByNoticeType(NoticeType type)

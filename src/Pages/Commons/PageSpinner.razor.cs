@@ -8,22 +8,22 @@ namespace BaseRazorClassLibrary.Shared
         [Parameter]
         public string Message { get; set; } = null!;
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "swal2-container swal2-center swal2-backdrop-show");
-            __builder.OpenElement(2, "div");
-            __builder.AddAttribute(3, "class", "d-flex flex-column align-items-center justify-content-center pb-10 swal2-spinner");
-            __builder.AddMarkupContent(4, "<div class=\"spinner-border text-white border-5 min-h-75px min-w-75px\"></div>");
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "swal2-container swal2-center swal2-backdrop-show");
+            builder.OpenElement(2, "div");
+            builder.AddAttribute(3, "class", "d-flex flex-column align-items-center justify-content-center pb-10 swal2-spinner");
+            builder.AddMarkupContent(4, "<div class=\"spinner-border text-white border-5 min-h-75px min-w-75px\"></div>");
             if (string.IsNullOrWhiteSpace(this.Message) == false)
             {
-                __builder.OpenElement(5, "div");
-                __builder.AddAttribute(6, "class", "text-white fs-5");
-                __builder.AddContent(7, this.Message);
-                __builder.CloseElement();
+                builder.OpenElement(5, "div");
+                builder.AddAttribute(6, "class", "text-white fs-5");
+                builder.AddContent(7, this.Message);
+                builder.CloseElement();
             }
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.CloseElement();
+            builder.CloseElement();
         }
     }
 }

@@ -26,7 +26,7 @@ namespace BaseRazorClassLibrary.Shared
             this.NavigationManager.LocationChanged += this.NavigationManager_LocationChanged;
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
         }
 

@@ -21,24 +21,24 @@ namespace BaseRazorClassLibrary.Shared
         [Parameter]
         public EventCallback<int> PageChanged { get; set; } = default!;
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             if (this.TotalPages <= 0)
             {
                 return;
             }
 
-            __builder.OpenElement(0, "ul");
-            __builder.AddAttribute(1, "class", "pagination");
+            builder.OpenElement(0, "ul");
+            builder.AddAttribute(1, "class", "pagination");
 
-            __builder.OpenElement(2, "li");
-            __builder.AddAttribute(3, "class", "paginate_button page-item previous " + (this.Page == 1 ? "disabled" : string.Empty));
-            __builder.OpenElement(4, "div");
-            __builder.AddAttribute(5, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(this.Page - 1)));
-            __builder.AddAttribute(6, "class", "page-link cursor-pointer");
-            __builder.AddMarkupContent(7, "<i class=\"previous\"></i>");
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.OpenElement(2, "li");
+            builder.AddAttribute(3, "class", "paginate_button page-item previous " + (this.Page == 1 ? "disabled" : string.Empty));
+            builder.OpenElement(4, "div");
+            builder.AddAttribute(5, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(this.Page - 1)));
+            builder.AddAttribute(6, "class", "page-link cursor-pointer");
+            builder.AddMarkupContent(7, "<i class=\"previous\"></i>");
+            builder.CloseElement();
+            builder.CloseElement();
 
             if (this.HasTotalCount)
             {
@@ -51,46 +51,46 @@ namespace BaseRazorClassLibrary.Shared
 
                         if (isLeadingGap || isTrailingGap)
                         {
-                            __builder.AddMarkupContent(8, "<li class=\"paginate_button page-item disabled\"><a class=\"page-link\">…</a></li>");
+                            builder.AddMarkupContent(8, "<li class=\"paginate_button page-item disabled\"><a class=\"page-link\">…</a></li>");
                         }
                         else if (pageNumber >= this.Page - 1 && pageNumber <= this.Page + 1)
                         {
-                            BuildPageItem(__builder, 9, pageNumber);
+                            BuildPageItem(builder, 9, pageNumber);
                         }
                         else if ((this.Page < 5 && pageNumber <= 5) || (this.Page > this.TotalPages - 4 && pageNumber >= this.TotalPages - 4))
                         {
-                            BuildPageItem(__builder, 15, pageNumber);
+                            BuildPageItem(builder, 15, pageNumber);
                         }
                     }
                     else
                     {
-                        BuildPageItem(__builder, 21, pageNumber);
+                        BuildPageItem(builder, 21, pageNumber);
                     }
                 }
             }
             else
             {
-                __builder.OpenElement(27, "li");
-                __builder.AddAttribute(28, "class", "paginate_button page-item active");
-                __builder.OpenElement(29, "a");
-                __builder.AddAttribute(30, "class", "page-link cursor-pointer");
-                __builder.AddContent(31, this.Page);
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.OpenElement(27, "li");
+                builder.AddAttribute(28, "class", "paginate_button page-item active");
+                builder.OpenElement(29, "a");
+                builder.AddAttribute(30, "class", "page-link cursor-pointer");
+                builder.AddContent(31, this.Page);
+                builder.CloseElement();
+                builder.CloseElement();
             }
 
             var isNextDisabled = (this.Page == this.TotalPages && this.HasTotalCount) || (this.HasContinuationToken == false && this.HasTotalCount == false);
 
-            __builder.OpenElement(32, "li");
-            __builder.AddAttribute(33, "class", "paginate_button page-item next " + (isNextDisabled ? "disabled" : string.Empty));
-            __builder.OpenElement(34, "a");
-            __builder.AddAttribute(35, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(this.Page + 1)));
-            __builder.AddAttribute(36, "class", "page-link cursor-pointer");
-            __builder.AddMarkupContent(37, "<i class=\"next\"></i>");
-            __builder.CloseElement();
-            __builder.CloseElement();
+            builder.OpenElement(32, "li");
+            builder.AddAttribute(33, "class", "paginate_button page-item next " + (isNextDisabled ? "disabled" : string.Empty));
+            builder.OpenElement(34, "a");
+            builder.AddAttribute(35, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(this.Page + 1)));
+            builder.AddAttribute(36, "class", "page-link cursor-pointer");
+            builder.AddMarkupContent(37, "<i class=\"next\"></i>");
+            builder.CloseElement();
+            builder.CloseElement();
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
         private void BuildPageItem(RenderTreeBuilder builder, int sequence, int pageNumber)

@@ -16,7 +16,7 @@ namespace BaseRazorClassLibrary.Shared
         [CascadingParameter]
         private Task<AuthenticationState> authenticationStateTask { get; set; } = null!;
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
         }
 

@@ -5,9 +5,9 @@ namespace BaseRazorClassLibrary.Shared
 {
 	public partial class ScrollTop : ComponentBase
 	{
-		protected override void BuildRenderTree(RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(RenderTreeBuilder builder)
 		{
-			__builder.AddMarkupContent(0, "<div id=\"kt_scrolltop\" class=\"scrolltop\" data-kt-scrolltop=\"true\"><i class=\"ki-duotone ki-arrow-up fs-1\"><i class=\"path1\"></i>\n        <i class=\"path2\"></i></i></div>");
+			builder.AddMarkupContent(0, "<div id=\"kt_scrolltop\" class=\"scrolltop\" data-kt-scrolltop=\"true\"><i class=\"ki-duotone ki-arrow-up fs-1\"><i class=\"path1\"></i>\n        <i class=\"path2\"></i></i></div>");
 		}
 	}
 }

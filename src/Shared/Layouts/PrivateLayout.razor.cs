@@ -39,74 +39,74 @@ namespace BaseRazorClassLibrary.Shared.Layouts
             }
         }
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<AuthorizeView>(0);
-            __builder.AddComponentParameter(1, "Policy", "HasClaimsToken");
-            __builder.AddAttribute(2, "Authorized", new RenderFragment<AuthenticationState>(claimsTokenAuthorizedContext => __builder2 =>
+            builder.OpenComponent<AuthorizeView>(0);
+            builder.AddComponentParameter(1, "Policy", "HasClaimsToken");
+            builder.AddAttribute(2, "Authorized", new RenderFragment<AuthenticationState>(claimsTokenAuthorizedContext => childBuilder =>
             {
                 if (isLoading)
                 {
-                    __builder2.OpenComponent<LoadingOverlap>(3);
-                    __builder2.CloseComponent();
+                    childBuilder.OpenComponent<LoadingOverlap>(3);
+                    childBuilder.CloseComponent();
                     return;
                 }
-                __builder2.OpenElement(4, "div");
-                __builder2.AddAttribute(5, "class", "d-flex flex-column flex-root app-root");
-                __builder2.AddAttribute(6, "id", "kt_app_root");
-                __builder2.OpenElement(7, "div");
-                __builder2.AddAttribute(8, "class", "app-page flex-column flex-column-fluid");
-                __builder2.AddAttribute(9, "id", "kt_app_page");
-                __builder2.OpenComponent<Header>(10);
-                __builder2.CloseComponent();
-                __builder2.AddMarkupContent(11, "\n                    ");
-                __builder2.OpenElement(12, "div");
-                __builder2.AddAttribute(13, "class", "app-wrapper flex-column flex-row-fluid");
-                __builder2.AddAttribute(14, "id", "kt_app_wrapper");
-                __builder2.OpenElement(15, "div");
-                __builder2.AddAttribute(16, "class", "app-main flex-column flex-row-fluid");
-                __builder2.AddAttribute(17, "id", "kt_app_main");
-                __builder2.OpenElement(18, "div");
-                __builder2.AddAttribute(19, "class", "d-flex flex-column flex-column-fluid");
+                childBuilder.OpenElement(4, "div");
+                childBuilder.AddAttribute(5, "class", "d-flex flex-column flex-root app-root");
+                childBuilder.AddAttribute(6, "id", "kt_app_root");
+                childBuilder.OpenElement(7, "div");
+                childBuilder.AddAttribute(8, "class", "app-page flex-column flex-column-fluid");
+                childBuilder.AddAttribute(9, "id", "kt_app_page");
+                childBuilder.OpenComponent<Header>(10);
+                childBuilder.CloseComponent();
+                childBuilder.AddMarkupContent(11, "\n                    ");
+                childBuilder.OpenElement(12, "div");
+                childBuilder.AddAttribute(13, "class", "app-wrapper flex-column flex-row-fluid");
+                childBuilder.AddAttribute(14, "id", "kt_app_wrapper");
+                childBuilder.OpenElement(15, "div");
+                childBuilder.AddAttribute(16, "class", "app-main flex-column flex-row-fluid");
+                childBuilder.AddAttribute(17, "id", "kt_app_main");
+                childBuilder.OpenElement(18, "div");
+                childBuilder.AddAttribute(19, "class", "d-flex flex-column flex-column-fluid");
                 if (pendingTermsConditions == null)
                 {
-                    __builder2.AddContent(20, Body);
+                    childBuilder.AddContent(20, Body);
                 }
                 else
                 {
-                    __builder2.OpenComponent<TermsConditionsModal>(21);
-                    __builder2.AddComponentParameter(22, "TermsConditions", pendingTermsConditions);
-                    __builder2.AddComponentParameter(23, "TermsConditionsAcceptedEventCallback", EventCallback.Factory.Create(this, TermsConditionsAccepted));
-                    __builder2.AddComponentParameter(24, "TermsConditionsDeclinedEventCallback", EventCallback.Factory.Create(this, TermsConditionsDeclined));
-                    __builder2.CloseComponent();
+                    childBuilder.OpenComponent<TermsConditionsModal>(21);
+                    childBuilder.AddComponentParameter(22, "TermsConditions", pendingTermsConditions);
+                    childBuilder.AddComponentParameter(23, "TermsConditionsAcceptedEventCallback", EventCallback.Factory.Create(this, TermsConditionsAccepted));
+                    childBuilder.AddComponentParameter(24, "TermsConditionsDeclinedEventCallback", EventCallback.Factory.Create(this, TermsConditionsDeclined));
+                    childBuilder.CloseComponent();
                 }
-                __builder2.CloseElement();
-                __builder2.CloseElement();
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(25, "\n                    ");
-                __builder2.OpenComponent<Footer>(26);
-                __builder2.AddComponentParameter(27, "TermsConditions", activeTermsConditions);
-                __builder2.CloseComponent();
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(28, "\n                ");
-                __builder2.OpenComponent<ScrollTop>(29);
-                __builder2.CloseComponent();
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(30, "\n            ");
-                __builder2.OpenComponent<PageViewTracker>(31);
-                __builder2.CloseComponent();
+                childBuilder.CloseElement();
+                childBuilder.CloseElement();
+                childBuilder.CloseElement();
+                childBuilder.AddMarkupContent(25, "\n                    ");
+                childBuilder.OpenComponent<Footer>(26);
+                childBuilder.AddComponentParameter(27, "TermsConditions", activeTermsConditions);
+                childBuilder.CloseComponent();
+                childBuilder.CloseElement();
+                childBuilder.AddMarkupContent(28, "\n                ");
+                childBuilder.OpenComponent<ScrollTop>(29);
+                childBuilder.CloseComponent();
+                childBuilder.CloseElement();
+                childBuilder.AddMarkupContent(30, "\n            ");
+                childBuilder.OpenComponent<PageViewTracker>(31);
+                childBuilder.CloseComponent();
             }));
-            __builder.AddAttribute(32, "Authorizing", new RenderFragment(__builder2 =>
+            builder.AddAttribute(32, "Authorizing", new RenderFragment(childBuilder =>
             {
-                __builder2.OpenComponent<LoadingOverlap>(33);
-                __builder2.CloseComponent();
+                childBuilder.OpenComponent<LoadingOverlap>(33);
+                childBuilder.CloseComponent();
             }));
-            __builder.AddAttribute(34, "NotAuthorized", new RenderFragment<AuthenticationState>(context => __builder2 =>
+            builder.AddAttribute(34, "NotAuthorized", new RenderFragment<AuthenticationState>(context => childBuilder =>
             {
-                __builder2.OpenComponent<RedirectToLogin>(35);
-                __builder2.CloseComponent();
+                childBuilder.OpenComponent<RedirectToLogin>(35);
+                childBuilder.CloseComponent();
             }));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
 
         public void Dispose()

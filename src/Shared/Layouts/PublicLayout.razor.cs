@@ -6,9 +6,9 @@ namespace BaseRazorClassLibrary.Shared.Layouts
     [AllowAnonymous]
     public class PublicLayout : LayoutComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
-            __builder.AddContent(0, Body);
+            builder.AddContent(0, Body);
         }
     }
 }

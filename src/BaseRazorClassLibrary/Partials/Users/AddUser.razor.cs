@@ -1,8 +1,8 @@
 namespace BaseRazorClassLibrary.Partials.Users;
 
-using global::Microsoft.AspNetCore.Components;
-using global::Microsoft.AspNetCore.Components.Forms;
-using global::Microsoft.Extensions.Localization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.Localization;
 using BaseRazorClassLibrary.Enums;
 using BaseRazorClassLibrary.Enumerations;
 using BaseRazorClassLibrary.Helpers;

@@ -4,9 +4,9 @@ namespace BaseRazorClassLibrary.Shared.Layouts
 {
     public class MainLayout : LayoutComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
-            __builder.AddContent(0, Body);
+            builder.AddContent(0, Body);
         }
     }
 }

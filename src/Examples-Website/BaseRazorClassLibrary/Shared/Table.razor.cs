@@ -102,184 +102,184 @@ namespace BaseRazorClassLibrary.Shared
             }
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             string tableSpinnerClasses = string.Empty;
             if (!ShowPagination)
             {
                 tableSpinnerClasses += "pb-10";
             }
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "d-flex justify-content-center pt-10 " + (isLoading ? hasInitialized ? "spinner-center" : string.Empty : "d-none") + " " + tableSpinnerClasses);
-            __builder.OpenComponent<LoadingSpinner>(2);
-            __builder.CloseComponent();
-            __builder.CloseElement();
-            __builder.AddMarkupContent(3, "\r\n");
-            __builder.OpenElement(4, "div");
-            __builder.AddAttribute(5, "class", "table-responsive table-allow-spinner dataTables_wrapper");
-            __builder.OpenElement(6, "table");
-            __builder.AddAttribute(7, "class", "table align-middle table-row-dashed fs-6 gy-" + VerticalGutter.ToString() + " dataTable " + (isLoading ? hasInitialized ? "opacity-50 pe-none" : "d-none" : string.Empty) + " table-row-gray-300");
-            __builder.OpenElement(8, "thead");
-            __builder.OpenElement(9, "tr");
-            __builder.AddAttribute(10, "class", TableHeaderCssClasses);
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "d-flex justify-content-center pt-10 " + (isLoading ? hasInitialized ? "spinner-center" : string.Empty : "d-none") + " " + tableSpinnerClasses);
+            builder.OpenComponent<LoadingSpinner>(2);
+            builder.CloseComponent();
+            builder.CloseElement();
+            builder.AddMarkupContent(3, "\r\n");
+            builder.OpenElement(4, "div");
+            builder.AddAttribute(5, "class", "table-responsive table-allow-spinner dataTables_wrapper");
+            builder.OpenElement(6, "table");
+            builder.AddAttribute(7, "class", "table align-middle table-row-dashed fs-6 gy-" + VerticalGutter.ToString() + " dataTable " + (isLoading ? hasInitialized ? "opacity-50 pe-none" : "d-none" : string.Empty) + " table-row-gray-300");
+            builder.OpenElement(8, "thead");
+            builder.OpenElement(9, "tr");
+            builder.AddAttribute(10, "class", TableHeaderCssClasses);
             if (ExpandTemplate != null)
             {
-                __builder.AddMarkupContent(11, "<td class=\"text-end\"></td>");
+                builder.AddMarkupContent(11, "<td class=\"text-end\"></td>");
             }
             foreach (TableColumnHeaderModel col in TableColumnHeaders)
             {
                 if (col.IsSortable)
                 {
-                    __builder.OpenComponent<TableColumnHeader>(12);
-                    __builder.AddComponentParameter(13, "CssClasses", string.Format("{0} {1}", (object)col.CssClasses, (object)GetSortClass(col.ColumnPropertyName)));
-                    __builder.AddComponentParameter(14, "OnClickEventCallback", EventCallback.Factory.Create<string>(this, new Func<string, Task>(SetSortFilter)));
-                    __builder.AddComponentParameter(15, "ColumnDisplayName", col.ColumnDisplayName);
-                    __builder.AddComponentParameter(16, "ColumnPropertyName", col.ColumnPropertyName);
-                    __builder.AddComponentParameter(17, "HasTooltip", col.HasTooltip);
-                    __builder.AddComponentParameter(18, "TooltipText", col.TooltipText);
-                    __builder.CloseComponent();
+                    builder.OpenComponent<TableColumnHeader>(12);
+                    builder.AddComponentParameter(13, "CssClasses", string.Format("{0} {1}", (object)col.CssClasses, (object)GetSortClass(col.ColumnPropertyName)));
+                    builder.AddComponentParameter(14, "OnClickEventCallback", EventCallback.Factory.Create<string>(this, new Func<string, Task>(SetSortFilter)));
+                    builder.AddComponentParameter(15, "ColumnDisplayName", col.ColumnDisplayName);
+                    builder.AddComponentParameter(16, "ColumnPropertyName", col.ColumnPropertyName);
+                    builder.AddComponentParameter(17, "HasTooltip", col.HasTooltip);
+                    builder.AddComponentParameter(18, "TooltipText", col.TooltipText);
+                    builder.CloseComponent();
                 }
                 else
                 {
-                    __builder.OpenComponent<TableColumnHeader>(19);
-                    __builder.AddComponentParameter(20, "CssClasses", col.CssClasses + " sorting_disabled");
-                    __builder.AddComponentParameter(21, "ColumnDisplayName", col.ColumnDisplayName);
-                    __builder.AddComponentParameter(22, "ColumnPropertyName", col.ColumnPropertyName);
-                    __builder.AddComponentParameter(23, "HasTooltip", col.HasTooltip);
-                    __builder.AddComponentParameter(24, "TooltipText", col.TooltipText);
-                    __builder.CloseComponent();
+                    builder.OpenComponent<TableColumnHeader>(19);
+                    builder.AddComponentParameter(20, "CssClasses", col.CssClasses + " sorting_disabled");
+                    builder.AddComponentParameter(21, "ColumnDisplayName", col.ColumnDisplayName);
+                    builder.AddComponentParameter(22, "ColumnPropertyName", col.ColumnPropertyName);
+                    builder.AddComponentParameter(23, "HasTooltip", col.HasTooltip);
+                    builder.AddComponentParameter(24, "TooltipText", col.TooltipText);
+                    builder.CloseComponent();
                 }
             }
-            __builder.CloseElement();
-            __builder.CloseElement();
-            __builder.AddMarkupContent(25, "\r\n        ");
-            __builder.OpenElement(26, "tbody");
-            __builder.AddAttribute(27, "class", string.IsNullOrEmpty(TableBodyCssClasses) ? "fw-bold text-gray-600" : TableBodyCssClasses);
+            builder.CloseElement();
+            builder.CloseElement();
+            builder.AddMarkupContent(25, "\r\n        ");
+            builder.OpenElement(26, "tbody");
+            builder.AddAttribute(27, "class", string.IsNullOrEmpty(TableBodyCssClasses) ? "fw-bold text-gray-600" : TableBodyCssClasses);
             if (Items != null && Items.TotalCount > 0 && !IsTableEmpty)
             {
                 foreach (var item in Items.Items)
                 {
                     if (ExpandTemplate != null)
                     {
-                        __builder.OpenElement(28, "tr");
-                        __builder.OpenElement(29, "td");
-                        __builder.AddAttribute(30, "class", "w-25px");
+                        builder.OpenElement(28, "tr");
+                        builder.OpenElement(29, "td");
+                        builder.AddAttribute(30, "class", "w-25px");
                         if (CheckExpandableRow == null || CheckExpandableRow(item))
                         {
                             if (expandedColumns.Contains(item))
                             {
-                                __builder.OpenElement(31, "button");
-                                __builder.AddAttribute(32, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+                                builder.OpenElement(31, "button");
+                                builder.AddAttribute(32, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
                                 {
                                     MinimizeColumn(item);
                                     return;
                                 }));
-                                __builder.AddAttribute(33, "type", "button");
-                                __builder.AddAttribute(34, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
-                                __builder.AddMarkupContent(35, "<i class=\"ki-duotone ki-down fs-2\"></i>");
-                                __builder.CloseElement();
+                                builder.AddAttribute(33, "type", "button");
+                                builder.AddAttribute(34, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
+                                builder.AddMarkupContent(35, "<i class=\"ki-duotone ki-down fs-2\"></i>");
+                                builder.CloseElement();
                             }
                             else
                             {
-                                __builder.OpenElement(36, "button");
-                                __builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+                                builder.OpenElement(36, "button");
+                                builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
                                 {
                                     ExpandColumn(item);
                                     return;
                                 }));
-                                __builder.AddAttribute(38, "type", "button");
-                                __builder.AddAttribute(39, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
-                                __builder.AddMarkupContent(40, "<i class=\"ki-duotone ki-right fs-2\"></i>");
-                                __builder.CloseElement();
+                                builder.AddAttribute(38, "type", "button");
+                                builder.AddAttribute(39, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
+                                builder.AddMarkupContent(40, "<i class=\"ki-duotone ki-right fs-2\"></i>");
+                                builder.CloseElement();
                             }
                         }
-                        __builder.CloseElement(); // td
-                        __builder.AddMarkupContent(41, "\r\n                            ");
-                        __builder.AddContent(42, RowTemplate(item));
-                        __builder.CloseElement(); // tr
+                        builder.CloseElement(); // td
+                        builder.AddMarkupContent(41, "\r\n                            ");
+                        builder.AddContent(42, RowTemplate(item));
+                        builder.CloseElement(); // tr
                         if (expandedColumns.Contains(item))
                         {
-                            __builder.OpenElement(43, "tr");
-                            __builder.AddAttribute(44, "data-kt-docs-datatable-subtable", "subtable_template");
-                            __builder.OpenElement(45, "td");
-                            __builder.AddAttribute(46, "colspan", TableColumnHeaders.Count + 1);
-                            __builder.AddContent(47, ExpandTemplate(item));
-                            __builder.CloseElement(); // td
-                            __builder.CloseElement(); // tr
+                            builder.OpenElement(43, "tr");
+                            builder.AddAttribute(44, "data-kt-docs-datatable-subtable", "subtable_template");
+                            builder.OpenElement(45, "td");
+                            builder.AddAttribute(46, "colspan", TableColumnHeaders.Count + 1);
+                            builder.AddContent(47, ExpandTemplate(item));
+                            builder.CloseElement(); // td
+                            builder.CloseElement(); // tr
                         }
                     }
                     else
                     {
-                        __builder.OpenElement(48, "tr");
-                        __builder.AddContent(49, RowTemplate(item));
-                        __builder.CloseElement(); // tr
+                        builder.OpenElement(48, "tr");
+                        builder.AddContent(49, RowTemplate(item));
+                        builder.CloseElement(); // tr
                     }
                 }
             }
             else
             {
-                __builder.OpenElement(50, "tr");
-                __builder.OpenElement(51, "td");
-                __builder.AddAttribute(52, "valign", "top");
-                __builder.AddAttribute(53, "colspan", ExpandTemplate != null ? TableColumnHeaders.Count + 1 : TableColumnHeaders.Count);
-                __builder.AddAttribute(54, "class", "dataTables_empty"); 
-                __builder.AddContent(55, EmptyStateMessage ?? localizer["NoMatchingRecordsWereFound"]);
-                __builder.CloseElement(); // td
-                __builder.CloseElement(); // tr
+                builder.OpenElement(50, "tr");
+                builder.OpenElement(51, "td");
+                builder.AddAttribute(52, "valign", "top");
+                builder.AddAttribute(53, "colspan", ExpandTemplate != null ? TableColumnHeaders.Count + 1 : TableColumnHeaders.Count);
+                builder.AddAttribute(54, "class", "dataTables_empty"); 
+                builder.AddContent(55, EmptyStateMessage ?? localizer["NoMatchingRecordsWereFound"]);
+                builder.CloseElement(); // td
+                builder.CloseElement(); // tr
             }
 
-            __builder.CloseElement(); // tbody
-            __builder.CloseElement(); // table
-            __builder.AddMarkupContent(56, "\r\n    ");
-            __builder.OpenElement(57, "div");
-            __builder.AddAttribute(58, "class", "row gx-0 " + (isLoading ? hasInitialized ? "opacity-50 pe-none" : "d-none" : string.Empty));
+            builder.CloseElement(); // tbody
+            builder.CloseElement(); // table
+            builder.AddMarkupContent(56, "\r\n    ");
+            builder.OpenElement(57, "div");
+            builder.AddAttribute(58, "class", "row gx-0 " + (isLoading ? hasInitialized ? "opacity-50 pe-none" : "d-none" : string.Empty));
 
-            __builder.OpenElement(59, "div");
-            __builder.AddAttribute(60, "class", "col-sm-12 col-md-5 d-flex align-items-center justify-content-center justify-content-md-start");
+            builder.OpenElement(59, "div");
+            builder.AddAttribute(60, "class", "col-sm-12 col-md-5 d-flex align-items-center justify-content-center justify-content-md-start");
             if (ShowPagination && showPageSizePicker)
             {
-                __builder.OpenElement(61, "div");
-                __builder.AddAttribute(62, "class", "dataTables_length");
-                __builder.OpenElement(63, "select");
-                __builder.AddAttribute(64, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, ChangePageSize)); 
-                __builder.AddAttribute(65, "value", TableRequestArgs.PageSize);
-                __builder.AddAttribute(66, "class", "form-select form-select-sm form-select-solid");
+                builder.OpenElement(61, "div");
+                builder.AddAttribute(62, "class", "dataTables_length");
+                builder.OpenElement(63, "select");
+                builder.AddAttribute(64, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, ChangePageSize)); 
+                builder.AddAttribute(65, "value", TableRequestArgs.PageSize);
+                builder.AddAttribute(66, "class", "form-select form-select-sm form-select-solid");
                 foreach (int pageSizeValue in AllowedPageSizes)
                 {
-                    __builder.OpenElement(67, "option");
-                    __builder.AddAttribute(68, "value", pageSizeValue);
-                    __builder.AddContent(69, pageSizeValue);
-                    __builder.CloseElement();
+                    builder.OpenElement(67, "option");
+                    builder.AddAttribute(68, "value", pageSizeValue);
+                    builder.AddContent(69, pageSizeValue);
+                    builder.CloseElement();
                 }
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.CloseElement();
+                builder.CloseElement();
             }
 
             if (!HideFooter)
             {
-                __builder.OpenElement(70, "div");
-                __builder.AddAttribute(71, "class", "dataTables_info");
-                __builder.AddContent(72, GetFooterMessage());
-                __builder.CloseElement();
+                builder.OpenElement(70, "div");
+                builder.AddAttribute(71, "class", "dataTables_info");
+                builder.AddContent(72, GetFooterMessage());
+                builder.CloseElement();
             }
 
-            __builder.CloseElement();
-            __builder.AddMarkupContent(73, "\r\n        ");
-            __builder.OpenElement(74, "div");
-            __builder.AddAttribute(75, "class", "col-sm-12 col-md-7 d-flex align-items-center justify-content-center justify-content-md-end");
+            builder.CloseElement();
+            builder.AddMarkupContent(73, "\r\n        ");
+            builder.OpenElement(74, "div");
+            builder.AddAttribute(75, "class", "col-sm-12 col-md-7 d-flex align-items-center justify-content-center justify-content-md-end");
             if (ShowPagination)
             {
-                __builder.OpenComponent<Pagination>(76);
-                __builder.AddComponentParameter(77, "Page", TableRequestArgs.PageNumber);
-                __builder.AddComponentParameter(78, "TotalPages", totalPages);
-                __builder.AddComponentParameter(79, "HasTotalCount", hasTotalCount);
-                __builder.AddComponentParameter(80, "HasContinuationToken", currentPageHasContinuationToken);
-                __builder.AddComponentParameter(81, "PageChanged", EventCallback.Factory.Create<int>(this, new Func<int, Task>(FetchItems)));
-                __builder.CloseComponent();
+                builder.OpenComponent<Pagination>(76);
+                builder.AddComponentParameter(77, "Page", TableRequestArgs.PageNumber);
+                builder.AddComponentParameter(78, "TotalPages", totalPages);
+                builder.AddComponentParameter(79, "HasTotalCount", hasTotalCount);
+                builder.AddComponentParameter(80, "HasContinuationToken", currentPageHasContinuationToken);
+                builder.AddComponentParameter(81, "PageChanged", EventCallback.Factory.Create<int>(this, new Func<int, Task>(FetchItems)));
+                builder.CloseComponent();
             }
-            __builder.CloseElement(); // div
-            __builder.CloseElement(); // div
-            __builder.CloseElement(); // div
+            builder.CloseElement(); // div
+            builder.CloseElement(); // div
+            builder.CloseElement(); // div
 
         }
 

@@ -25,33 +25,33 @@ namespace BaseRazorClassLibrary.Shared
                 await OnClickEventCallback.InvokeAsync(ColumnPropertyName);
             }
         }
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "th");
-            __builder.AddAttribute(1, "class", CssClasses);
-            __builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new Func<Task>(InvokeCallback)));
+            builder.OpenElement(0, "th");
+            builder.AddAttribute(1, "class", CssClasses);
+            builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, new Func<Task>(InvokeCallback)));
             if (HasTooltip)
             {
-                __builder.OpenElement(3, "div");
-                __builder.AddAttribute(4, "class", "d-flex align-items-center " + (!string.IsNullOrEmpty(CssClasses) && CssClasses.Contains("text-end") ? "justify-content-end" : string.Empty));
-                __builder.OpenElement(5, "span");
-                __builder.AddContent(6, ColumnDisplayName);
-                __builder.CloseElement(); // span
+                builder.OpenElement(3, "div");
+                builder.AddAttribute(4, "class", "d-flex align-items-center " + (!string.IsNullOrEmpty(CssClasses) && CssClasses.Contains("text-end") ? "justify-content-end" : string.Empty));
+                builder.OpenElement(5, "span");
+                builder.AddContent(6, ColumnDisplayName);
+                builder.CloseElement(); // span
 
-                __builder.AddMarkupContent(7, "\n            ");
+                builder.AddMarkupContent(7, "\n            ");
 
-                __builder.OpenElement(8, "i");
-                __builder.AddAttribute(9, "class", "ki-outline ki-information-2 ms-1 fs-4");
-                __builder.AddAttribute(10, "data-bs-toggle", "tooltip");
-                __builder.AddAttribute(11, "title", TooltipText);
-                __builder.CloseElement(); // i
-                __builder.CloseElement(); // div
+                builder.OpenElement(8, "i");
+                builder.AddAttribute(9, "class", "ki-outline ki-information-2 ms-1 fs-4");
+                builder.AddAttribute(10, "data-bs-toggle", "tooltip");
+                builder.AddAttribute(11, "title", TooltipText);
+                builder.CloseElement(); // i
+                builder.CloseElement(); // div
             }
             else
             {
-                __builder.AddContent(12, ColumnDisplayName);
+                builder.AddContent(12, ColumnDisplayName);
             }
-            __builder.CloseElement(); // th
+            builder.CloseElement(); // th
         }
     }
 }

@@ -7,12 +7,12 @@ namespace BaseRazorClassLibrary.Shared
     {
         [Parameter]
         public string Text { get; set; }
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "text-gray-500 fw-semibold fs-7");
-            __builder.AddContent(2, Text);
-            __builder.CloseElement();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "text-gray-500 fw-semibold fs-7");
+            builder.AddContent(2, Text);
+            builder.CloseElement();
         }
     }
 }

@@ -13,19 +13,19 @@ namespace BaseRazorClassLibrary.Shared
         [Parameter]
         public Table<TItem> TableComponent { get; set; }
         private bool isRefreshing;
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "button");
-            __builder.AddAttribute(1, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+            builder.OpenElement(0, "button");
+            builder.AddAttribute(1, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
             {
                 return Refresh();
             }));
-            __builder.AddAttribute(2, "type", "button");
-            __builder.AddAttribute(3, "disabled", isRefreshing);
-            __builder.AddAttribute(4, "class", "btn btn-primary");
-            __builder.AddMarkupContent(5, "<i class=\"fa-solid fa-rotate-right\"></i>\n    ");
-            __builder.AddContent(6, localizer["Refresh"]);
-            __builder.CloseElement();
+            builder.AddAttribute(2, "type", "button");
+            builder.AddAttribute(3, "disabled", isRefreshing);
+            builder.AddAttribute(4, "class", "btn btn-primary");
+            builder.AddMarkupContent(5, "<i class=\"fa-solid fa-rotate-right\"></i>\n    ");
+            builder.AddContent(6, localizer["Refresh"]);
+            builder.CloseElement();
         }
 
         private async Task Refresh()
