@@ -158,7 +158,7 @@ namespace BaseRazorClassLibrary.Shared
                 return;
             }
 
-            Item.TextToDisplayIfMapped = new(text);
+            Item.TextToDisplayIfMapped = text;
             Item.ValueToMap = value;
         }
 

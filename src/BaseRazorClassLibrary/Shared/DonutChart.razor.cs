@@ -43,7 +43,7 @@ namespace BaseRazorClassLibrary.Shared
 
                 builder.OpenElement(14, "div");
                 builder.AddAttribute(15, "class", "fw-bolder text-gray-700 text-xxl-end");
-                builder.AddContent(16, (object)option.Value);
+                builder.AddContent(16, option.Value);
                 builder.CloseElement();
 
                 builder.CloseElement();

@@ -52,7 +52,7 @@ public class MobileCultureSelector : ComponentBase
                 {
                     await ChangeDefaultCulture(e, culture.Name);
                 }));
-                Microsoft.AspNetCore.Components.Web.WebRenderTreeBuilderExtensions.AddEventPreventDefaultAttribute(builder, 23, "onclick", true);
+                builder.AddEventPreventDefaultAttribute(23, "onclick", true);
                 builder.OpenElement(24, "span");
                 builder.AddAttribute(25, "class", "menu-title");
                 builder.AddContent(26, CultureConstants.CultureLanguageMapping[culture.Name]);

@@ -30,7 +30,7 @@ namespace BaseRazorClassLibrary.Shared
             {
                 builder.OpenElement(11, "span");
                 builder.AddAttribute(12, "class", "fs-2hx fw-bold me-2 lh-1 ls-n2 " + (!string.IsNullOrEmpty(TileTextColor) ? TileTextColor : "text-black"));
-                builder.AddContent(13, (object)Count.Value);
+                builder.AddContent(13, Count.Value);
                 builder.CloseElement();
             }
             else

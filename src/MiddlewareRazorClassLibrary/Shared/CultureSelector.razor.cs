@@ -46,7 +46,7 @@ namespace BaseRazorClassLibrary.Shared
                 builder.AddAttribute(19, "class", "menu-link");
                 builder.AddAttribute(20, "href", "");
                 builder.AddAttribute(21, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e => ChangeDefaultCulture(e, culture.Name)));
-                Microsoft.AspNetCore.Components.Web.WebRenderTreeBuilderExtensions.AddEventPreventDefaultAttribute(builder, 22, "onclick", true);
+                builder.AddEventPreventDefaultAttribute(22, "onclick", true);
                 builder.OpenElement(23, "span");
                 builder.AddAttribute(24, "class", "menu-title");
                 builder.AddContent(25, CultureConstants.CultureLanguageMapping[culture.Name]);

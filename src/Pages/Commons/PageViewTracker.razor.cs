@@ -21,7 +21,7 @@ namespace BaseRazorClassLibrary.Shared
 
         protected override async Task OnInitializedAsync()
         {
-            this._previousPage = new string(NavigationManager.Uri);
+            this._previousPage = NavigationManager.Uri;
             await this.telemetryService.TrackPageView();
             this.NavigationManager.LocationChanged += this.NavigationManager_LocationChanged;
         }
@@ -34,7 +34,7 @@ namespace BaseRazorClassLibrary.Shared
         {
             if (e != null && e.Location != null && _previousPage != null && _previousPage.Equals(e.Location) == false)
             {
-                this._previousPage = new string(e.Location);
+                this._previousPage = e.Location;
 
                 await InvokeAsync(async () =>
                 {

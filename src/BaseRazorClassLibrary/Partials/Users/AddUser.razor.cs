@@ -153,8 +153,7 @@ public partial class AddUser : ComponentWithCancellationToken
             else
             {
                 showErrorMessage = true;
-                var errorResponseResult = await response.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
-                errorResponse = errorResponseResult;
+                errorResponse = await response.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
                 errorResponse.LocalizedDescription = localizer["ErrorEditingUser"];
             }
         }
@@ -182,8 +181,7 @@ public partial class AddUser : ComponentWithCancellationToken
             else
             {
                 showErrorMessage = true;
-                var errorResponseResult = await response.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
-                errorResponse = errorResponseResult;
+                errorResponse = await response.Content.ReadErrorResponseAsync() ?? new ErrorResponseViewModel();
                 errorResponse.LocalizedDescription = localizer[errorMessageLocalizerKey];
             }
 

@@ -131,7 +131,7 @@ namespace BaseRazorClassLibrary.Shared
                 if (col.IsSortable)
                 {
                     builder.OpenComponent<TableColumnHeader>(12);
-                    builder.AddComponentParameter(13, "CssClasses", string.Format("{0} {1}", (object)col.CssClasses, (object)GetSortClass(col.ColumnPropertyName)));
+                    builder.AddComponentParameter(13, "CssClasses", string.Format("{0} {1}", col.CssClasses, GetSortClass(col.ColumnPropertyName)));
                     builder.AddComponentParameter(14, "OnClickEventCallback", EventCallback.Factory.Create<string>(this, new Func<string, Task>(SetSortFilter)));
                     builder.AddComponentParameter(15, "ColumnDisplayName", col.ColumnDisplayName);
                     builder.AddComponentParameter(16, "ColumnPropertyName", col.ColumnPropertyName);
@@ -172,7 +172,6 @@ namespace BaseRazorClassLibrary.Shared
                                 builder.AddAttribute(32, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
                                 {
                                     MinimizeColumn(item);
-                                    return;
                                 }));
                                 builder.AddAttribute(33, "type", "button");
                                 builder.AddAttribute(34, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
@@ -185,7 +184,6 @@ namespace BaseRazorClassLibrary.Shared
                                 builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
                                 {
                                     ExpandColumn(item);
-                                    return;
                                 }));
                                 builder.AddAttribute(38, "type", "button");
                                 builder.AddAttribute(39, "class", "btn btn-sm btn-icon toggle h-25px w-25px");
@@ -397,7 +395,7 @@ namespace BaseRazorClassLibrary.Shared
             string sortClass = sortingClass;
             if (propertyName.Equals(TableRequestArgs?.SortFilter?.PropertyName))
             {
-                sortClass = string.Format("{0} {1}", (object)sortClass, (object)sortClassMapping[TableRequestArgs.SortFilter.AscendingOrder]);
+                sortClass = string.Format("{0} {1}", sortClass, sortClassMapping[TableRequestArgs.SortFilter.AscendingOrder]);
             }
             return sortClass;
         }
